@@ -1,6 +1,7 @@
 using System;
 using System.Resources;
 using System.Collections;
+using WB8ELKDPRSInterface;
 
 /// <summary>
 /// Accepts history-port callers; any address on the exclude list is refused, everyone else gets a
@@ -256,6 +257,46 @@ public sealed class port1315Accept: APRSSocket
         setName("Listening on " + portStr + " UDP port");
         start();
     }
+
+    /// <summary>
+    /// Each datagram from an allowed address, or whose first line is a verified login, carries
+    /// packet lines into the server.
+    /// </summary>
+    public override void run()
+    {
+        java.net.DatagramSocket ds;
+        try
+        {
+            ds = new java.net.DatagramSocket(localPort, localAddr);
+        }
+        catch (Exception e)
+        {
+            java.lang.System.err.println(getName() + ": " + e.Message);
+            return;
+        }
+        while (true)
+        {
+            dp.setLength(buffer.Length);
+            ds.receive(dp);
+            if (javAPRSSrvrCore.theApp != null)
+                javAPRSSrvrCore.theApp.incUDPBytesIn(dp.getLength());
+            String[] lines = javAPRSSrvrCore.getASCIIString(buffer, 0).Substring(0, dp.getLength()).Split('\r', '\n');
+            bool allowed = UDPAllowed.containsKey(dp.getAddress());
+            for (int i = 0; i < lines.Length; i++)
+            {
+                String line = lines[i].Trim();
+                if (line.Length == 0)
+                    continue;
+                if (!allowed && line.StartsWith("user ", StringComparison.OrdinalIgnoreCase))
+                {
+                    String[] words = line.Split(' ');
+                    allowed = words.Length > 3 && words[3] == java.lang.Integer.toString(getPassword(words[1]));
+                }
+                else if (allowed && line[0] != '#')
+                    inputQueue.add(new lineIn(this, javAPRSSrvrCore.getASCIIBytes(line), dp.getAddress(), dp.getPort()));
+            }
+        }
+    }
 }
 
 
@@ -314,7 +355,7 @@ public sealed partial class port14501Accept: java.lang.Thread
     {
         isHTML = isHTMLin;
         int colon = portStr.LastIndexOf(':');
-        localAddr = (colon > 0) ? getInetAddr(portStr.Substring(0, colon)) : null;
+        localAddr = (colon > 0) ? acceptSocket.getInetAddr(portStr.Substring(0, colon)) : null;
         localPort = java.lang.Integer.parseInt(portStr.Substring(colon + 1));
         start();
     }

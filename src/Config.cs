@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using com.ms.vjsharp.lang;
 using System.ComponentModel;
-using javAPRSSrvr7;
 
 
 using System.Drawing;
 using System.Windows.Forms;
-using com.ms.lang;
 
 
 

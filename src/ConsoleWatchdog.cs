@@ -2,10 +2,8 @@ using System;
 using com.ms.vjsharp.lang;
 using com.ms.vjsharp.cor;
 using java.io;
-using javAPRSSrvr7;
 
 
-using com.ms.lang;
 
 
 

@@ -8,9 +8,6 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 
 using com.jalvivex.nsutil;
-using com.jalvivex.javaprssrvr;
-using com.jalvivex.cq;
-using brariro;
 using java;
 using java.util;
 using java.lang;

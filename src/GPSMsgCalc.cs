@@ -23,9 +23,57 @@ public class GPSMsgCalc : System.Windows.Forms.Form {
     private System.Windows.Forms.Button CopyToClipBoard;
     private System.Windows.Forms.TextBox textBox1;
     private System.ComponentModel.IContainer components;
-    private static readonly string[] PrimarySymbolsSet;
-    private static readonly string[] SecondarySymbolsSet;
-    private static readonly string[] GPSSymbol;
+    // One entry per APRS symbol, in symbol order from '!': "code,imageNumber,description", where code is
+    // the 2-letter GPS symbol code and imageNumber the SymbolImageList key between "APRS" and ".bmp".
+    private static readonly string[] PrimarySymbolsSet = {
+        "BB,P0,Police/Sheriff", "BC,P1,Reserved", "BD,P2,Digipeater", "BE,P3,Phone", "BF,P4,DX Cluster",
+        "BG,P5,HF Gateway", "BH,P6,Small Aircraft", "BI,P7,Mobile Satellite Station", "BJ,P8,Wheelchair",
+        "BK,P9,Snowmobile", "BL,P10,Red Cross", "BM,P11,Boy Scouts", "BN,P12,House QTH (VHF)", "BO,P13,X",
+        "BP,P14,Red Dot", "P0,P15,Circle 0", "P1,P16,Circle 1", "P2,P17,Circle 2", "P3,P18,Circle 3",
+        "P4,P19,Circle 4", "P5,P20,Circle 5", "P6,P21,Circle 6", "P7,P22,Circle 7", "P8,P23,Circle 8",
+        "P9,P24,Circle 9", "MR,P25,Fire", "MS,P26,Campground", "MT,P27,Motorcycle",
+        "MU,P28,Railroad Engine", "MV,P29,Car", "MW,P30,File Server", "MX,P31,Predicted Position",
+        "PA,P32,Aid Station", "PB,P33,BBS", "PC,P34,Canoe", "PD,P35,Reserved", "PE,P36,Eyeball",
+        "PF,P37,Farm Vehicle", "PG,P38,Grid Square", "PH,P39,Hotel", "PI,P40,TCP/IP", "PJ,P41,Reserved",
+        "PK,P42,School", "PL,P43,Reserved", "PM,P44,MacAPRS", "PN,P45,NTS Station", "PO,P46,Balloon",
+        "PP,P47,Police", "PQ,P48,Reserved", "PR,P49,Recreational Vehicle", "PS,P50,Space Shuttle",
+        "PT,P51,SSTV", "PU,P52,Bus", "PV,P53,ATV", "PW,P54,National Weather Service", "PX,P55,Helicopter",
+        "PY,P56,Yacht (sail)", "PZ,P57,WinAPRS", "HS,P58,Jogger", "HT,P59,Triangle (DF station)",
+        "HU,P60,PBBS", "HV,P61,Large Aircraft", "HW,P62,Weather Station", "HX,P63,Dish Antenna",
+        "LA,P64,Ambulance", "LB,P65,Bicycle", "LC,P66,Incident Command Post", "LD,P67,Fire Station",
+        "LE,P68,Horse", "LF,P69,Fire Truck", "LG,P70,Glider", "LH,P71,Hospital", "LI,P72,IOTA (island)",
+        "LJ,P73,Jeep", "LK,P74,Truck", "LL,P75,Laptop", "LM,P76,Mic-E Repeater", "LN,P77,Node",
+        "LO,P78,EOC", "LP,P79,Rover (dog)", "LQ,P80,Grid Square above 128m", "LR,P81,Repeater",
+        "LS,P82,Ship (power boat)", "LT,P83,Truck Stop", "LU,P84,Truck (18 wheeler)", "LV,P85,Van",
+        "LW,P86,Water Station", "LX,P87,xAPRS (Unix)", "LY,P88,Yagi at QTH", "LZ,P89,Reserved",
+        "J1,P90,Reserved", "J2,P91,TNC Stream Switch", "J3,P92,Reserved", "J4,P93,TNC Stream Switch"
+    };
+    private static readonly string[] SecondarySymbolsSet = {
+        "OB,S0,Emergency", "OC,S1,Reserved", "OD,S2,Digipeater (green star)", "OE,S3,Bank or ATM",
+        "OF,S4,Power Plant", "OG,S5,Gateway", "OH,S6,Crash Site", "OI,S7,Cloudy", "OJ,S8,Firenet",
+        "OK,S9,Snow", "OL,S10,Church", "OM,S11,Girl Scouts", "ON,S12,House (HF)", "OO,S13,Ambiguous",
+        "OP,S14,Waypoint", "A0,S15,Circle", "A1,S16,Reserved", "A2,S17,Reserved", "A3,S18,Reserved",
+        "A4,S19,Reserved", "A5,S20,Reserved", "A6,S21,Reserved", "A7,S22,Reserved", "A8,S23,Network Node",
+        "A9,S24,Gas Station", "NR,S25,Hail", "NS,S26,Park/Picnic Area", "NT,S27,Advisory",
+        "NU,S28,Reserved", "NV,S29,Car", "NW,S30,Information Kiosk", "NX,S31,Hurricane/Tropical Storm",
+        "AA,S32,Box", "AB,S33,Blowing Snow", "AC,S34,Coast Guard", "AD,S35,Drizzle", "AE,S36,Smoke",
+        "AF,S37,Freezing Rain", "AG,S38,Snow Shower", "AH,S39,Haze", "AI,S40,Rain Shower",
+        "AJ,S41,Lightning", "AK,S42,Kenwood Radio", "AL,S43,Lighthouse", "AM,S44,MARS",
+        "AN,S45,Navigation Buoy", "AO,S46,Rocket", "AP,S47,Parking", "AQ,S48,Earthquake",
+        "AR,S49,Restaurant", "AS,S50,Satellite/PACsat", "AT,S51,Thunderstorm", "AU,S52,Sunny",
+        "AV,S53,VORTAC Nav Aid", "AW,S54,NWS Site", "AX,S55,Pharmacy", "AY,S56,Radios and Devices",
+        "AZ,S57,Reserved", "DS,S58,Wall Cloud", "DT,S59,Reserved", "DU,S60,Reserved", "DV,S61,Aircraft",
+        "DW,S62,Weather Site (digi)", "DX,S63,Rain", "SA,S64,ARRL/ARES/WinLink", "SB,S65,Blowing Dust/Sand",
+        "SC,S66,Civil Defense (RACES)", "SD,S67,DX Spot", "SE,S68,Sleet", "SF,S69,Funnel Cloud",
+        "SG,S70,Gale Flags", "SH,S71,Store", "SI,S72,Indoor Digipeater", "SJ,S73,Work Zone", "SK,S74,SUV",
+        "SL,S75,Area", "SM,S76,Value Signpost", "SN,S77,Triangle", "SO,S78,Small Circle",
+        "SP,S79,Partly Cloudy", "SQ,S80,Reserved", "SR,S81,Restrooms", "SS,S82,Ship/Boat", "ST,S83,Tornado",
+        "SU,S84,Truck", "SV,S85,Van", "SW,S86,Flooding", "SX,S87,Wreck/Obstruction", "SY,S88,Skywarn",
+        "SZ,S89,Shelter", "Q1,S90,Fog", "Q2,S91,TNC Stream Switch", "Q3,S92,Reserved",
+        "Q4,S93,TNC Stream Switch"
+    };
+    // GPS codes of both sets, primary first, in ListView item order.
+    private static readonly string[] GPSSymbol = new string[PrimarySymbolsSet.Length + SecondarySymbolsSet.Length];
     private int selectedndx;
     private const string GPSOkChars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ 1234567890!\"#$%&'()*+,-./:;<=>?@[\\]^";
 

@@ -2,6 +2,7 @@ using System;
 
 using java.io;
 using java.lang;
+using com.jalvivex.nsutil;
 using com.ms.vjsharp.lang;
 
 #pragma warning disable 108

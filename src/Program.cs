@@ -8,11 +8,11 @@ public class Program
     /// Windows Forms needs a single-threaded apartment on the UI thread.
     /// </summary>
     [STAThread]
-    public static void main(String[] args)
+    public static void Main(String[] args)
     {
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
-        Application.Run(new Form1());
+        Application.Run(runningform = new Form1());
         // Runs only after the main form closes and Application.Run returns.
         com.ms.vjsharp.util.Utilities.cleanupAfterMainReturns();
     }

@@ -34,7 +34,7 @@ private readonly int localPort;
             invAddresses = new java.util.Vector();
             // A port entry is "port" or "address:port", split on the last colon.
             int colon = portStr.LastIndexOf(':');
-            localAddr = (colon > 0) ? getInetAddr(portStr.Substring(0, colon)) : null;
+            localAddr = (colon > 0) ? acceptSocket.getInetAddr(portStr.Substring(0, colon)) : null;
             localPort = java.lang.Integer.parseInt(portStr.Substring(colon + 1));
             this.start();
         }
@@ -63,9 +63,42 @@ private readonly int localPort;
 
 
 
+ /// <summary>
+ /// Thread that passes what a TCP client writes to the radio; when the client leaves, its
+ /// connection to the radio ends.
+ /// </summary>
  public class SerialToTCPRcv: java.lang.Thread
 {
 	private readonly  TNCSerialInterface tsi; 
 	private java.io.InputStream socketIn = null;
-	
+	private readonly java.net.Socket sock;
+
+	public SerialToTCPRcv(TNCSerialInterface tsiIn, java.net.Socket sockIn, String name): base(javAPRSSrvrCore.connGroup, name)
+		{
+		tsi = tsiIn;
+		sock = sockIn;
+		socketIn = sockIn.getInputStream();
+		this.start();
+		}
+
+	public override void run()
+		{
+		sbyte[] buf = new sbyte[1024];
+		try
+			{
+			int len;
+			while ((len = socketIn.read(buf, 0, buf.Length)) > 0)
+				{
+				sbyte[] data = new sbyte[len];
+				java.lang.System.arraycopy(buf, 0, data, 0, len);
+				tsi.write(data);
+				}
+			}
+		catch (System.Exception)
+			{
+			// A reset or closed socket ends the client like an orderly close.
+			}
+		tsi.close();
+		try { sock.close(); } catch (System.Exception) { }
+		}
 }

@@ -128,7 +128,7 @@ public abstract partial class acceptSocket : java.lang.Thread {
             singleLogin.remove(asIn.userLogin);
         }
     }
-    private sealed class UDPReader : java.lang.Thread {
+    private sealed partial class UDPReader : java.lang.Thread {
         private readonly java.net.DatagramSocket ds;
         private readonly sbyte[] dummybuf;
         private readonly java.net.DatagramPacket localdp;

@@ -2,6 +2,7 @@ using System;
 
 using java.io;
 using java.lang;
+using com.jalvivex.nsutil;
 using java.net;
 using java.text;
 using java.util;

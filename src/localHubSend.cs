@@ -1,5 +1,6 @@
 using java.lang;
 using java.net;
+using WB8ELKDPRSInterface;
 
 #pragma warning disable 108
 

@@ -1,6 +1,8 @@
 using System;
 using java.lang;
+using com.jalvivex.nsutil;
 using java.net;
+using WB8ELKDPRSInterface;
 
 #pragma warning disable 108
 
@@ -24,6 +26,14 @@ public class msgOnlySend : APRSSocketWrite
 /// The server adjunct interface used to link to extensions
 /// </summary>
  public ServerAdjunctInterface sai;
+
+ public msgOnlySend(Socket socketIn)
+   : base(socketIn)
+ {
+	msgQueue = new historyQueue();
+	positQueue = new historyQueue();
+	sai = javAPRSSrvrCore.sai;
+ }
 
  /// <summary>
  /// Dropping the queues makes SendPacket return null for everything after close.

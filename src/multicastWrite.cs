@@ -1,5 +1,6 @@
 using java.io;
 using java.lang;
+using com.jalvivex.nsutil;
 using java.net;
 
 #pragma warning disable 108
@@ -23,6 +24,44 @@ sealed public class multicastWrite : APRSSocketWrite
  private readonly socketList sl;
 
  private readonly multicastPort mp;
+
+ private readonly InetAddress group;
+
+ private readonly int groupPort;
+
+ /// <summary>
+ /// initString is "group:port"; the port joins slIn so that every packet reaches this output.
+ /// </summary>
+ public multicastWrite(string initString, multicastPort mpIn, socketList slIn)
+   : base("Multicast Writer for " + initString)
+ {
+	mp = mpIn;
+	sl = slIn;
+	int colon = initString.LastIndexOf(':');
+	group = InetAddress.getByName(initString.Substring(0, colon));
+	groupPort = Integer.parseInt(initString.Substring(colon + 1));
+	msocket = new MulticastSocket();
+	keepAliveOK = false;
+	isLoggedIn = true;
+	rcvSocket = mp;
+	sl.add(mp);
+	start();
+ }
+
+ /// <summary>
+ /// Each packet goes out as one datagram to the group, with the TTL in force at the time.
+ /// </summary>
+ public override void write(sbyte[] outBytes)
+ {
+	if (curttl != ttl)
+	{
+		curttl = ttl;
+		msocket.setTTL(curttl);
+	}
+	msocket.send(new DatagramPacket(outBytes, outBytes.Length, group, groupPort));
+	if (javAPRSSrvrCore.theApp != null)
+		javAPRSSrvrCore.theApp.incUDPBytesOut(outBytes.Length);
+ }
 
 
  public override sbyte[] SendPacket(packet outPacket)

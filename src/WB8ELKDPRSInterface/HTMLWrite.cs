@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using com.ae5pl.nsutil;
+using com.jalvivex.nsutil;
 using com.ms.vjsharp.cor;
 using com.ms.vjsharp.lang;
 using java.io;
