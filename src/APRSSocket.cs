@@ -38,6 +38,7 @@ public class APRSSocket : java.lang.Thread
         isVerified = parentIn.isVerified;
         if (!loginRequired || !isInboundConnection)
             writer.isLoggedIn = true;
+        parentIn.sl.add(this);
         writer.start();
         start();
     }

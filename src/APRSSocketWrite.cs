@@ -23,7 +23,7 @@ public abstract class APRSSocketWrite : java.lang.Thread
     public sbyte[] verifyStr = null;
     /// <summary>Packets are dropped while too many wait in the queue.</summary>
     public bool checkDepth = true;
-    /// <summary>False: the history goes out through SendPacket before the live packets.</summary>
+    /// <summary>False: the history goes out through SendPacket after the banner, before the live packets.</summary>
     public bool historyDone = true;
     public long bytesOut = 0;
     private readonly java.io.OutputStream os;
@@ -124,6 +124,9 @@ public abstract class APRSSocketWrite : java.lang.Thread
                     write(javAPRSSrvrCore.versionLineCrLf);
                     continue;
                 }
+                sbyte[] outBytes = next is packet ? SendPacket((packet)next) : (sbyte[])next;
+                if (outBytes != null)
+                    write(outBytes);
                 if (!historyDone)
                 {
                     historyDone = true;
@@ -133,9 +136,6 @@ public abstract class APRSSocketWrite : java.lang.Thread
                         if (oldBytes != null) write(oldBytes);
                     }
                 }
-                sbyte[] outBytes = next is packet ? SendPacket((packet)next) : (sbyte[])next;
-                if (outBytes != null)
-                    write(outBytes);
             }
         }
         catch (System.Exception)

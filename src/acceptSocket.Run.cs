@@ -88,8 +88,7 @@ public abstract partial class acceptSocket
             singleConnect.put(rmt, "");
         curConns++;
         writer.sendBytes(connectString);
-        APRSSocket reader = new APRSSocket(this, newSocket, writer);
-        sl.add(reader);
+        new APRSSocket(this, newSocket, writer);
     }
 
     private sealed partial class UDPReader

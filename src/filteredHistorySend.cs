@@ -12,12 +12,13 @@ public sealed class filteredHistorySend : APRSSocketWrite
     }
 
     /// <summary>
-    /// Called by the server adjunct once the filter is set: the history goes out next, through it.
+    /// Called by the server adjunct once the filter is set: the history is queued after what is
+    /// waiting (the logresp line), to go out through the filter.
     /// </summary>
     public void sendHistory()
     {
-        historyDone = false;
-        sendBytes(new sbyte[0]);
+        foreach (packet old in inputQueue.historyCheck.getHistory())
+            outputQueue.add(old);
     }
 
     public override sbyte[] SendPacket(packet outPacket)

@@ -52,7 +52,6 @@ public sealed class outboundSocket : acceptSocket
                 java.net.Socket link = new java.net.Socket(host, port);
                 APRSSocket reader = new APRSSocket(this, link, isConnectValid(link));
                 reader.userLogin = hostPort;
-                sl.add(reader);
                 isConnected = true;
                 reader.join();
             }

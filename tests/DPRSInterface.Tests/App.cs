@@ -23,6 +23,8 @@ public static class App
     public static readonly TcpListener Radio = Listen();
     public static readonly TcpListener Upstream = Listen();
     public static Form1 Form;
+    /// <summary>The first line the program sent up its link.</summary>
+    public static string UpstreamLogin;
     private static Line radioLine, upstreamLine;
     private static bool started;
 
@@ -88,6 +90,7 @@ public static class App
             Radio.Server.ReceiveTimeout = 10000;
             radioLine = new Line(Radio.AcceptSocket());
             upstreamLine = new Line(Upstream.AcceptSocket());
+            UpstreamLogin = upstreamLine.Read(5000);
         }
     }
 
@@ -134,12 +137,17 @@ public static class App
         upstreamLine = line;
     }
 
+    /// <summary>
+    /// A client of the port, once the server has taken it in and sent its banner.
+    /// </summary>
     public static Line Connect(string portName)
     {
         Start();
         TcpClient c = new TcpClient();
         c.Connect(IPAddress.Loopback, Ports[portName]);
-        return new Line(c.Client);
+        Line line = new Line(c.Client);
+        Assert.StartsWith("# " + javAPRSSrvrCore.versionString, line.Read());
+        return line;
     }
 }
 

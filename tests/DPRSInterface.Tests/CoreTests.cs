@@ -17,7 +17,6 @@ public class CoreTests
     private static Line LoggedIn(string port, string call = "N0CALL", string pass = "13023")
     {
         Line c = App.Connect(port);
-        Assert.StartsWith("# " + javAPRSSrvrCore.versionString, c.Read());
         c.Send("user " + call + " pass " + pass + " vers test 1.0\r\n");
         Assert.NotNull(c.ReadUntil("# logresp"));
         return c;
@@ -30,13 +29,10 @@ public class CoreTests
         using (Line d = App.Connect("echoPorts"))
         using (Line e = App.Connect("historyPorts"))
         {
-            c.Read();
             c.Send("user N0CALL pass 13023 vers test 1.0\r\n");
             Assert.Equal("# logresp N0CALL verified, server KD0ABC-1D", c.ReadUntil("# logresp"));
-            d.Read();
             d.Send("user N0CALL-7 pass 13024 vers test 1.0\r\n");
             Assert.Equal("# logresp N0CALL-7 unverified, server KD0ABC-1D", d.ReadUntil("# logresp"));
-            e.Read();
             e.Send("user KD0ABC vers test 1.0\r\n");
             Assert.Equal("# logresp KD0ABC unverified, server KD0ABC-1D", e.ReadUntil("# logresp"));
         }
@@ -93,8 +89,8 @@ public class CoreTests
         acceptSocket.excludeList.put(loopback, "");
         try
         {
-            using (Line c = App.Connect("noEchoPorts"))
-                Assert.Null(c.Read(1000));
+            using (TcpClient c = new TcpClient("127.0.0.1", App.Ports["noEchoPorts"]))
+                Assert.Null(new Line(c.Client).Read(1000));
         }
         finally
         {

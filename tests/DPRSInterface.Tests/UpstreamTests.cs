@@ -8,7 +8,8 @@ public class UpstreamTests
     [Fact]
     public void LinkLogsInAndIsOpenedAgainWithItsLoginCommandAfterItDrops()
     {
-        Assert.Equal(Login, App.UpstreamLine.ReadUntil("user "));
+        App.Start();
+        Assert.Equal(Login, App.UpstreamLogin);
         int port = ((IPEndPoint)App.Upstream.LocalEndpoint).Port;
         javAPRSSrvrCore.@params.put("loginCommand;127.0.0.1;" + port, "filter r/33/-97/100");
         try
