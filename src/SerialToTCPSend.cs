@@ -1,4 +1,4 @@
- using System;
+using System;
 
  /// <summary>
  /// Thread that writes what the radio sends to a TCP client's socket; when the radio link or the
