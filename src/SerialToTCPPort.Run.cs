@@ -16,32 +16,14 @@ public partial class SerialToTCPPort
     /// </summary>
     public override void run()
     {
-        java.net.ServerSocket listener;
-        try
+        // No address, or the wildcard address, listens on every address.
+        acceptSocket.listen(localPort, isInvalidAddress(localAddr) ? null : localAddr, sock =>
         {
-            // No address, or the wildcard address, listens on every address.
-            listener = new java.net.ServerSocket(localPort, 50, isInvalidAddress(localAddr) ? null : localAddr);
-        }
-        catch (System.Exception e)
-        {
-            java.lang.System.err.println(new java.util.Date().toGMTString() + " " + getName() + ": " + e.Message);
-            return;
-        }
-        while (true)
-        {
-            try
-            {
-                java.net.Socket sock = listener.accept();
-                String name = getLocalAddress(sock, localAddr).getHostAddress() + ":" + localPort + " - "
-                    + sock.getInetAddress().getHostAddress() + ":" + sock.getPort();
-                TNCSerialInterface tsi = (TNCSerialInterface)serialclass.newInstance();
-                new SerialToTCPRcv(tsi, sock, "Serial from " + name);
-                new SerialToTCPSend(tsi, sock, "Serial to " + name);
-            }
-            catch (System.Exception e)
-            {
-                java.lang.System.err.println(new java.util.Date().toGMTString() + " " + getName() + ": " + e.Message);
-            }
-        }
+            String name = getLocalAddress(sock, localAddr).getHostAddress() + ":" + localPort + " - "
+                + sock.getInetAddress().getHostAddress() + ":" + sock.getPort();
+            TNCSerialInterface tsi = (TNCSerialInterface)serialclass.newInstance();
+            new SerialToTCPRcv(tsi, sock, "Serial from " + name);
+            new SerialToTCPSend(tsi, sock, "Serial to " + name);
+        }, () => java.lang.System.err.println(new java.util.Date().toGMTString() + " " + getName() + ":"));
     }
 }

@@ -43,14 +43,23 @@ public abstract partial class acceptSocket
 
     public override void run()
     {
+        listen(localPort, localAddr, addConnect, printException);
+    }
+
+    /// <summary>
+    /// Listens on the port, on every address when addr is null, and hands each caller to handle.
+    /// A failure is told by report and its message; only one to open the port ends the listening.
+    /// </summary>
+    public static void listen(int port, java.net.InetAddress addr, Action<java.net.Socket> handle, Action report)
+    {
         java.net.ServerSocket listener;
         try
         {
-            listener = new java.net.ServerSocket(localPort, connectBacklog, localAddr);
+            listener = new java.net.ServerSocket(port, connectBacklog, addr);
         }
         catch (System.Exception e)
         {
-            printException();
+            report();
             java.lang.System.err.println(e.Message);
             return;
         }
@@ -58,11 +67,11 @@ public abstract partial class acceptSocket
         {
             try
             {
-                addConnect(listener.accept());
+                handle(listener.accept());
             }
             catch (System.Exception e)
             {
-                printException();
+                report();
                 java.lang.System.err.println(e.Message);
             }
         }

@@ -8,28 +8,6 @@ public sealed partial class port14501Accept
     /// </summary>
     public override void run()
     {
-        java.net.ServerSocket listener;
-        try
-        {
-            listener = new java.net.ServerSocket(localPort, acceptSocket.connectBacklog, localAddr);
-        }
-        catch (System.Exception e)
-        {
-            printException();
-            java.lang.System.err.println(e.Message);
-            return;
-        }
-        while (true)
-        {
-            try
-            {
-                new HTMLRead(listener.accept(), isHTML);
-            }
-            catch (System.Exception e)
-            {
-                printException();
-                java.lang.System.err.println(e.Message);
-            }
-        }
+        acceptSocket.listen(localPort, localAddr, s => new HTMLRead(s, isHTML), printException);
     }
 }
