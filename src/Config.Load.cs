@@ -30,6 +30,9 @@ public partial class Config
 		AutoStartCB.Checked = java.lang.Boolean.valueOf(Param("AutoStart")).booleanValue();
 		ServerBox.Text = Param("upstreamHubs");
 		FilterBox.Text = Param("FilterString");
+		// Mono's masked box gives its prompt characters in Text, which parseInt would refuse; a
+		// space prompt trims away.
+		ValidationBox.PromptChar = ' ';
 		ValidationBox.Text = Param("Validation");
 		// Run even when the text did not change, so Server and Login Command follow the code.
 		ValidationBox_TextChanged(ValidationBox, EventArgs.Empty);

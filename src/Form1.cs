@@ -641,7 +641,7 @@ public partial class Form1 : Form
     private ToolStripStatusLabel RXStatus;
     private ToolStripStatusLabel TXStatus;
     private SerialMonitor sm = null;
-    private bool checksumMode = false;
+    private bool checksumMode = true;
     private ToolStripMenuItem serverStatusToolStripMenuItem;
     private readonly Properties @params;
     private MenuStrip menuStrip1;

@@ -13,6 +13,18 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
+/// Every test class shares the program; once all have run, its registry key goes.
+/// </summary>
+[CollectionDefinition("App")]
+public sealed class AppCollection : ICollectionFixture<AppCollection>, IDisposable
+{
+    public void Dispose()
+    {
+        Registry.CurrentUser.DeleteSubKeyTree(Form1.RegistryRoot, false);
+    }
+}
+
+/// <summary>
 /// The program as one test run shares it: started once through Program.Main on its own UI
 /// thread, with its settings under a registry key of the run's own, every port on a free
 /// loopback port, and listeners of the tests' own for the radio and the upstream server.
@@ -25,13 +37,14 @@ public static class App
     public static Form1 Form;
     /// <summary>The first line the program sent up its link.</summary>
     public static string UpstreamLogin;
+    /// <summary>The IGate's beacon at start, as the radio and the upstream server got it.</summary>
+    public static string RadioBeacon, UpstreamBeacon;
     private static Line radioLine, upstreamLine;
     private static bool started;
 
     static App()
     {
         Form1.RegistryRoot = @"Software\DPRSInterface.Tests." + System.Diagnostics.Process.GetCurrentProcess().Id;
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => Registry.CurrentUser.DeleteSubKeyTree(Form1.RegistryRoot, false);
         using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Form1.RegistryRoot))
         {
             key.SetValue("SerialPortName", "TCP");
@@ -43,6 +56,8 @@ public static class App
             key.SetValue("IGateLat", "40.2");
             key.SetValue("IGateLon", "-81.4");
         }
+        using (RegistryKey user = Registry.CurrentUser.CreateSubKey(Form1.RegistryRoot + @"\User"))
+            user.SetValue("UseChecksum", "false");
         Thread ui = new Thread(() => Program.Main(new string[0]));
         ui.SetApartmentState(ApartmentState.STA);
         ui.IsBackground = true;
@@ -91,6 +106,8 @@ public static class App
             radioLine = new Line(Radio.AcceptSocket());
             upstreamLine = new Line(Upstream.AcceptSocket());
             UpstreamLogin = upstreamLine.Read(5000);
+            RadioBeacon = radioLine.ReadUntil("$$CRC", 12000);
+            UpstreamBeacon = upstreamLine.ReadUntil(":!", 3000);
         }
     }
 
@@ -187,19 +204,38 @@ public sealed class Line : IDisposable
                 if (eol > 0) return text.Substring(0, eol);
                 continue;
             }
-            int left = (int)(end - DateTime.Now).TotalMilliseconds;
-            if (left <= 0) return null;
-            Socket.ReceiveTimeout = left;
-            try
-            {
-                int n = Socket.Receive(buf);
-                if (n <= 0) return null;
-                pending.Append(Encoding.GetEncoding(28591).GetString(buf, 0, n));
-            }
-            catch (SocketException)
-            {
-                return null;
-            }
+            if (!Receive(end, buf)) return null;
+        }
+    }
+
+    /// <summary>Everything received up to and including the text, as sent; null when it does not come in time.</summary>
+    public string ReadTo(string text, int timeoutMs = 3000)
+    {
+        DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+        byte[] buf = new byte[4096];
+        int at;
+        while ((at = pending.ToString().IndexOf(text, StringComparison.Ordinal)) < 0)
+            if (!Receive(end, buf)) return null;
+        string raw = pending.ToString(0, at + text.Length);
+        pending.Remove(0, raw.Length);
+        return raw;
+    }
+
+    private bool Receive(DateTime end, byte[] buf)
+    {
+        int left = (int)(end - DateTime.Now).TotalMilliseconds;
+        if (left <= 0) return false;
+        Socket.ReceiveTimeout = left;
+        try
+        {
+            int n = Socket.Receive(buf);
+            if (n <= 0) return false;
+            pending.Append(Encoding.GetEncoding(28591).GetString(buf, 0, n));
+            return true;
+        }
+        catch (SocketException)
+        {
+            return false;
         }
     }
 

@@ -4,6 +4,7 @@ using System.Net.Sockets;
 using System.Text;
 using Xunit;
 
+[Collection("App")]
 public class CoreTests
 {
     private static int serial;

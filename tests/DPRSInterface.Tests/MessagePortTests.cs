@@ -7,6 +7,7 @@ using Xunit;
 /// <summary>
 /// The message-only family of ports and the connection filters of the server adjunct.
 /// </summary>
+[Collection("App")]
 public class MessagePortTests
 {
     private const string Near = "4012.34N/08123.45W", Far = "4200.00N/08123.45W", Range = "r/40.2/-81.4/50";

@@ -5,6 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
+[Collection("App")]
 public class StatusTests
 {
     /// <summary>

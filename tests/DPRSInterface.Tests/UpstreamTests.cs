@@ -1,6 +1,7 @@
 using System.Net;
 using Xunit;
 
+[Collection("App")]
 public class UpstreamTests
 {
     private static readonly string Login = "user KD0ABC-1D pass 19108 vers DPRSInterface " + javAPRSSrvrCore.versionString;

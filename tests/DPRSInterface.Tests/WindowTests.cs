@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
+[Collection("App")]
 public class WindowTests
 {
     [Fact]
