@@ -99,8 +99,7 @@ public class IGateAdjunct : java.lang.Thread, IGateInterface
         {
             String[] f = line.Split(',');
             fixLat = fixLon = null;
-            int star = line.LastIndexOf('*');
-            if (star < 0 || !checksumHolds(line, 1, star) || f.Length < 7)
+            if (!SerialMonitor.checksumHolds(line) || f.Length < 7)
                 return;
             int at = line.StartsWith("$GPRMC") ? 3 : 2;
             if (line.StartsWith("$GPRMC") ? f[2].Equals("A") : (f[6].Length > 0 && f[6] != "0"))
@@ -115,7 +114,7 @@ public class IGateAdjunct : java.lang.Thread, IGateInterface
             int star = id.LastIndexOf('*');
             String lat = fixLat, lon = fixLon;
             fixLat = fixLon = null;
-            if (star < 13 || !checksumHolds(id, 0, star))
+            if (star < 13 || !SerialMonitor.checksumHolds(id))
                 return;
             String station = id.Substring(0, 7).Trim() + (id[7] == ' ' ? "" : "-" + id[7]);
             String msg = id.Substring(9, star - 9);
@@ -181,17 +180,6 @@ public class IGateAdjunct : java.lang.Thread, IGateInterface
                 crc = (crc & 1) != 0 ? (crc >> 1) ^ 0x8408 : crc >> 1;
         }
         return crc ^ 0xFFFF;
-    }
-
-    /// <summary>
-    /// The hex after the '*' at star is the XOR of the characters from..star.
-    /// </summary>
-    private static bool checksumHolds(String line, int from, int star)
-    {
-        int sum = 0, given;
-        for (int i = from; i < star; i++)
-            sum ^= line[i];
-        return Int32.TryParse(line.Substring(star + 1).Trim(), System.Globalization.NumberStyles.AllowHexSpecifier, null, out given) && given == sum;
     }
 
     /// <summary>

@@ -107,7 +107,7 @@ public virtual void write(String msg)
 /// The hex after the last '*' is the XOR of the characters before it (after the '$' of an NMEA
 /// sentence).
 /// </summary>
-private static bool checksumHolds(String line)
+internal static bool checksumHolds(String line)
         {
             int star = line.LastIndexOf('*');
             int sum;
