@@ -20,6 +20,10 @@ public sealed class AppCollection : ICollectionFixture<AppCollection>, IDisposab
 {
     public void Dispose()
     {
+        // Mono writes changed keys out a little later unless flushed; flushed first, none comes back.
+        foreach (string name in new[] { Form1.RegistryRoot, Form1.RegistryRoot + @"\User" })
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(name, true))
+                if (key != null) key.Flush();
         Registry.CurrentUser.DeleteSubKeyTree(Form1.RegistryRoot, false);
     }
 }
