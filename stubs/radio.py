@@ -3,10 +3,7 @@
 
 The radio is a device that can't be had here. This script stands in for its
 serial data port as a TCP server on 127.0.0.1: point the program at it with
-SerialPortName TCP and the port number in the speed field, or link a
-pseudo-terminal to it with socat, e.g.
-    socat pty,link=/dev/ttyS9,raw,echo=0 tcp:127.0.0.1:14560
-and choose /dev/ttyS9 as the serial port.
+SerialPortName TCP and the port number in the speed field.
 
 It accepts one connection at a time (and accepts again after it closes),
 prints every line the program sends (lines end with CR) as `<< ` plus the
