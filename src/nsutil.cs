@@ -52,10 +52,6 @@ namespace com.jalvivex.nsutil
 
         public nsStringBuffer append(int i) { sb.Append(i); return this; }
 
-        public nsStringBuffer append(long l) { sb.Append(l); return this; }
-
-        public nsStringBuffer append(object o) { sb.Append(o == null ? "null" : o.ToString()); return this; }
-
         public nsStringBuffer insert(int offset, String str) { sb.Insert(offset, str); return this; }
 
         public int length() { return sb.Length; }

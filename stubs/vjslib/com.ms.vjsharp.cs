@@ -1,6 +1,5 @@
 // Replaces the J# class library (vjslib): the com.ms.vjsharp runtime helpers, built on System.Threading and System.Reflection.
 using System;
-using System.Globalization;
 using System.Reflection;
 using System.Threading;
 
@@ -23,9 +22,7 @@ namespace com.ms.vjsharp.lang
         public static string trim(string s) => s.Trim(controls);
         public static char charAt(string s, int index) => s[index];
         public static int indexOf(string s, int ch) => s.IndexOf((char)ch);
-        public static int indexOf(string s, string str) => s.IndexOf(str, StringComparison.Ordinal);
         public static string substring(string s, int beginIndex) => s.Substring(beginIndex);
-        public static string substring(string s, int beginIndex, int endIndex) => s.Substring(beginIndex, endIndex - beginIndex);
 
         /// <summary>ISO-8859-1: a char past 255 becomes '?'.</summary>
         public static sbyte[] getBytes(string s)
@@ -54,27 +51,12 @@ namespace com.ms.vjsharp.lang
         }
 
         public static string createString(char[] value) => new string(value);
-
-        /// <summary>Java's String.valueOf(Object): "null", "true"/"false", Java's double form.</summary>
-        public static string valueOf(object o)
-        {
-            switch (o)
-            {
-                case null: return "null";
-                case bool b: return b ? "true" : "false";
-                case double d: return java.lang.Double.toString(d);
-                case IFormattable f: return f.ToString(null, CultureInfo.InvariantCulture);
-                default: return o.ToString();
-            }
-        }
     }
 
     /// <summary>java.lang.Object methods as statics, on the object's monitor.</summary>
     public static class ObjectImpl
     {
         private static readonly MethodInfo shallowCopy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-
-        public static void wait(object o) => wait(o, 0);
 
         /// <summary>Must be called holding o's lock; 0 waits for ever.</summary>
         public static void wait(object o, long timeout)
@@ -87,7 +69,6 @@ namespace com.ms.vjsharp.lang
             catch (ThreadInterruptedException) { throw new java.lang.InterruptedException(); }
         }
 
-        public static void notify(object o) => Monitor.Pulse(o);
         public static void notifyAll(object o) => Monitor.PulseAll(o);
 
         /// <summary>Java's Object.clone: a shallow copy, for java.lang.Cloneable objects only.</summary>
@@ -105,16 +86,14 @@ namespace com.ms.vjsharp.cor
     [AttributeUsage(AttributeTargets.All)]
     public sealed class JavaFlagsAttribute : Attribute
     {
-        public readonly int flags;
-        public JavaFlagsAttribute(int flags) { this.flags = flags; }
+        public JavaFlagsAttribute(int flags) { }
     }
 
     /// <summary>The Java throws clause of a converted member.</summary>
     [AttributeUsage(AttributeTargets.All)]
     public sealed class JavaThrownExceptionsAttribute : Attribute
     {
-        public readonly string exceptions;
-        public JavaThrownExceptionsAttribute(string exceptions) { this.exceptions = exceptions; }
+        public JavaThrownExceptionsAttribute(string exceptions) { }
     }
 
     /// <summary>Marks a converted inner (non-static nested) class.</summary>

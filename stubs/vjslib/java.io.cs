@@ -6,42 +6,18 @@ namespace java.io
 {
     public class IOException : java.lang.Exception
     {
-        public IOException() { }
         public IOException(string message) : base(message) { }
     }
 
     public class InterruptedIOException : IOException
     {
-        public InterruptedIOException() { }
         public InterruptedIOException(string message) : base(message) { }
     }
 
     public abstract class InputStream
     {
-        /// <summary>The next byte, 0 to 255, or -1 at the end.</summary>
-        public abstract int read();
-        public virtual int read(sbyte[] b) => read(b, 0, b.Length);
-
-        /// <summary>Java's default: reads byte by byte until len, the end, or an error after the first.</summary>
-        public virtual int read(sbyte[] b, int off, int len)
-        {
-            if (len == 0) return 0;
-            int c = read();
-            if (c < 0) return -1;
-            b[off] = (sbyte)c;
-            int n = 1;
-            try
-            {
-                for (; n < len && (c = read()) >= 0; n++) b[off + n] = (sbyte)c;
-            }
-            catch (IOException) { }
-            return n;
-        }
-
-        public virtual int available() => 0;
-        /// <summary>Java's base stream holds nothing to release.</summary>
-        public virtual void close() { }
-        public new virtual object MemberwiseClone() => base.MemberwiseClone();
+        /// <summary>Reads up to len bytes; -1 at the end.</summary>
+        public abstract int read(sbyte[] b, int off, int len);
     }
 
     public abstract class OutputStream
@@ -49,30 +25,18 @@ namespace java.io
         public abstract void write(int b);
         public virtual void write(sbyte[] b) => write(b, 0, b.Length);
 
-        public virtual void write(sbyte[] b, int off, int len)
-        {
-            for (int i = 0; i < len; i++) write(b[off + i]);
-        }
+        public abstract void write(sbyte[] b, int off, int len);
 
-        /// <summary>Java's base stream buffers nothing and holds nothing to release.</summary>
+        /// <summary>Java's base stream buffers nothing.</summary>
         public virtual void flush() { }
-        public virtual void close() { }
-        public new virtual object MemberwiseClone() => base.MemberwiseClone();
     }
 
-    /// <summary>A java.io stream over a .NET stream (console or socket); owner is closed with it.</summary>
+    /// <summary>A java.io stream over a .NET stream (console or socket).</summary>
     internal sealed class StreamInput : InputStream
     {
         private readonly System.IO.Stream s;
-        private readonly java.net.Socket owner;
 
-        internal StreamInput(System.IO.Stream s, java.net.Socket owner) { this.s = s; this.owner = owner; }
-
-        public override int read()
-        {
-            try { return s.ReadByte(); }
-            catch (Exception e) { throw java.net.SocketException.wrap(e); }
-        }
+        internal StreamInput(System.IO.Stream s) { this.s = s; }
 
         public override int read(sbyte[] b, int off, int len)
         {
@@ -84,22 +48,13 @@ namespace java.io
             }
             catch (Exception e) { throw java.net.SocketException.wrap(e); }
         }
-
-        public override int available() => owner == null ? 0 : owner.available();
-
-        public override void close()
-        {
-            if (owner != null) owner.close();
-            else s.Close();
-        }
     }
 
     internal sealed class StreamOutput : OutputStream
     {
         private readonly System.IO.Stream s;
-        private readonly java.net.Socket owner;
 
-        internal StreamOutput(System.IO.Stream s, java.net.Socket owner = null) { this.s = s; this.owner = owner; }
+        internal StreamOutput(System.IO.Stream s) { this.s = s; }
 
         public override void write(int b)
         {
@@ -118,22 +73,15 @@ namespace java.io
             try { s.Flush(); }
             catch (Exception e) { throw java.net.SocketException.wrap(e); }
         }
-
-        public override void close()
-        {
-            if (owner != null) owner.close();
-            else s.Close();
-        }
     }
 
     /// <summary>
     /// Writes each char as one byte (its low 8 bits); println ends lines with "\r\n". Like Java's,
-    /// it never throws: an IOException sets the flag checkError reports.
+    /// it never throws: an IOException is dropped.
     /// </summary>
     public class PrintStream : OutputStream
     {
         private readonly OutputStream @out;
-        private bool error;
 
         public PrintStream(OutputStream @out) { this.@out = @out; }
 
@@ -142,7 +90,7 @@ namespace java.io
             lock (this)
             {
                 try { @out.write(b); }
-                catch (IOException) { error = true; }
+                catch (IOException) { }
             }
         }
 
@@ -151,7 +99,7 @@ namespace java.io
             lock (this)
             {
                 try { @out.write(b, off, len); }
-                catch (IOException) { error = true; }
+                catch (IOException) { }
             }
         }
 
@@ -160,23 +108,8 @@ namespace java.io
             lock (this)
             {
                 try { @out.flush(); }
-                catch (IOException) { error = true; }
+                catch (IOException) { }
             }
-        }
-
-        public override void close()
-        {
-            lock (this)
-            {
-                try { @out.close(); }
-                catch (IOException) { error = true; }
-            }
-        }
-
-        public virtual bool checkError()
-        {
-            flush();
-            return error;
         }
 
         public virtual void print(string s)
@@ -187,23 +120,13 @@ namespace java.io
             write(b, 0, b.Length);
         }
 
-        public virtual void print(object o) => print(com.ms.vjsharp.lang.StringImpl.valueOf(o));
-        public virtual void print(char c) => print(c.ToString());
-        public virtual void print(int i) => print(java.lang.Integer.toString(i));
-        public virtual void print(long l) => print(com.ms.vjsharp.lang.StringImpl.valueOf(l));
-        public virtual void println() => print("\r\n");
         public virtual void println(string s) => print((s ?? "null") + "\r\n");
-        public virtual void println(object o) => println(com.ms.vjsharp.lang.StringImpl.valueOf(o));
-        public virtual void println(char c) => println(c.ToString());
-        public virtual void println(int i) => println(java.lang.Integer.toString(i));
-        public virtual void println(long l) => println(com.ms.vjsharp.lang.StringImpl.valueOf(l));
     }
 
     public abstract class Reader
     {
         /// <summary>Reads up to len chars; -1 at the end.</summary>
         public abstract int read(char[] cbuf, int off, int len);
-        public abstract void close();
     }
 
     /// <summary>Decodes bytes one to one into chars (ISO-8859-1).</summary>
@@ -220,8 +143,6 @@ namespace java.io
             for (int i = 0; i < n; i++) cbuf[off + i] = (char)(b[i] & 0xFF);
             return n;
         }
-
-        public override void close() => @in.close();
     }
 
     public class BufferedReader : Reader
@@ -280,7 +201,5 @@ namespace java.io
             }
             return sb?.ToString();
         }
-
-        public override void close() => @in.close();
     }
 }

@@ -12,11 +12,9 @@ namespace java.lang
 {
     public class ThreadGroup
     {
-        private readonly string name;
         private volatile bool daemon;
 
-        public ThreadGroup(string name) { this.name = name; }
-        public virtual string getName() => name;
+        public ThreadGroup(string name) { }
         public virtual bool isDaemon() => daemon;
         /// <summary>Threads made in a daemon group are background threads.</summary>
         public virtual void setDaemon(bool on) => daemon = on;
@@ -31,7 +29,6 @@ namespace java.lang
         private volatile string name;
         private volatile bool daemon;
 
-        public Thread() : this(null, null) { }
         public Thread(string name) : this(null, name) { }
 
         /// <summary>Group and daemon state default to those of the creating thread, as in Java.</summary>
@@ -73,10 +70,7 @@ namespace java.lang
         public virtual void start() => thread.Start();
         public virtual string getName() => name;
         public virtual void setName(string name) => this.name = name;
-        public virtual bool isDaemon() => daemon;
         public virtual void setDaemon(bool on) => thread.IsBackground = daemon = on;
-        public virtual void interrupt() => thread.Interrupt();
-        public virtual bool isAlive() => thread.IsAlive;
 
         public virtual void join()
         {
@@ -94,7 +88,6 @@ namespace java.lang
         }
 
         public new virtual object MemberwiseClone() => base.MemberwiseClone();
-        public override string ToString() => "Thread[" + name + ",5," + (group == null ? "" : group.getName()) + "]";
     }
 
     public static class System
@@ -119,12 +112,6 @@ namespace java.lang
 
     public sealed class Integer
     {
-        public const int MAX_VALUE = int.MaxValue;
-        private readonly int value;
-
-        public Integer(int value) { this.value = value; }
-        public int intValue() => value;
-
         /// <summary>Optional sign and decimal digits only, as in Java.</summary>
         public static int parseInt(string s)
         {
@@ -132,13 +119,8 @@ namespace java.lang
             throw new NumberFormatException("For input string: \"" + s + "\"");
         }
 
-        public static Integer valueOf(string s) => new Integer(parseInt(s));
-        public static Integer valueOf(int i) => new Integer(i);
         public static string toString(int i) => i.ToString(CultureInfo.InvariantCulture);
         public static string toHexString(int i) => ((uint)i).ToString("x");
-        public override string ToString() => toString(value);
-        public override bool Equals(object o) => o is Integer i && i.value == value;
-        public override int GetHashCode() => value;
     }
 
     public sealed class Boolean
@@ -151,8 +133,6 @@ namespace java.lang
         public static Boolean valueOf(bool b) => b ? TRUE : FALSE;
         public static Boolean valueOf(string s) => valueOf(string.Equals(s, "true", StringComparison.OrdinalIgnoreCase));
         public override string ToString() => value ? "true" : "false";
-        public override bool Equals(object o) => o is Boolean b && b.value == value;
-        public override int GetHashCode() => value ? 1231 : 1237;
     }
 
     public static class Double
@@ -199,20 +179,9 @@ namespace java.lang
     public static class Math
     {
         public static int min(int a, int b) => global::System.Math.Min(a, b);
-        public static long min(long a, long b) => global::System.Math.Min(a, b);
-        public static double min(double a, double b) => global::System.Math.Min(a, b);
-        public static int max(int a, int b) => global::System.Math.Max(a, b);
-        public static long max(long a, long b) => global::System.Math.Max(a, b);
-        public static double max(double a, double b) => global::System.Math.Max(a, b);
-        public static int abs(int a) => a < 0 ? -a : a;
-        public static long abs(long a) => a < 0 ? -a : a;
-        public static double abs(double a) => global::System.Math.Abs(a);
         public static double cos(double a) => global::System.Math.Cos(a);
-        public static double sin(double a) => global::System.Math.Sin(a);
         public static double atan2(double y, double x) => global::System.Math.Atan2(y, x);
         public static double sqrt(double a) => global::System.Math.Sqrt(a);
-        public static double floor(double a) => global::System.Math.Floor(a);
-        public static long round(double a) => (long)global::System.Math.Floor(a + 0.5);
     }
 
     public sealed class StringBuffer
@@ -220,20 +189,10 @@ namespace java.lang
         private readonly StringBuilder sb;
 
         public StringBuffer() { sb = new StringBuilder(); }
-        public StringBuffer(string str) { sb = new StringBuilder(str); }
         public StringBuffer append(string s) { sb.Append(s ?? "null"); return this; }
         public StringBuffer append(char c) { sb.Append(c); return this; }
         public StringBuffer append(int i) => append(Integer.toString(i));
         public StringBuffer append(long l) => append(l.ToString(CultureInfo.InvariantCulture));
-        public StringBuffer append(double d) => append(Double.toString(d));
-        public StringBuffer append(bool b) => append(b ? "true" : "false");
-        public StringBuffer append(object o) => append(com.ms.vjsharp.lang.StringImpl.valueOf(o));
-        public StringBuffer insert(int offset, string s) { sb.Insert(offset, s ?? "null"); return this; }
-        public int length() => sb.Length;
-        /// <summary>Growing pads with '\0', as in Java.</summary>
-        public void setLength(int newLength) => sb.Length = newLength;
-        public char charAt(int index) => sb[index];
-        public void setCharAt(int index, char c) => sb[index] = c;
         public override string ToString() => sb.ToString();
     }
 
@@ -277,8 +236,6 @@ namespace java.lang
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
             catch (MissingMethodException) { throw new InstantiationException(type.FullName); }
         }
-
-        public string getName() => type.FullName;
     }
 
     /// <summary>Marks classes whose instances ObjectImpl.clone may copy.</summary>
@@ -292,7 +249,6 @@ namespace java.lang
         public Exception(string message) : base(message) { this.message = message; }
         public virtual void printStackTrace() => trace(this);
         public override string ToString() => message == null ? GetType().FullName : GetType().FullName + ": " + message;
-        public new virtual object MemberwiseClone() => base.MemberwiseClone();
 
         /// <summary>Prints Java's form of a stack trace to System.err.</summary>
         internal static void trace(global::System.Exception e)
@@ -314,43 +270,36 @@ namespace java.lang
 
     public class IllegalArgumentException : RuntimeException
     {
-        public IllegalArgumentException() { }
         public IllegalArgumentException(string message) : base(message) { }
     }
 
     public class NumberFormatException : IllegalArgumentException
     {
-        public NumberFormatException() { }
         public NumberFormatException(string message) : base(message) { }
     }
 
     public class NegativeArraySizeException : RuntimeException
     {
         public NegativeArraySizeException() { }
-        public NegativeArraySizeException(string message) : base(message) { }
     }
 
     public class InterruptedException : Exception
     {
         public InterruptedException() { }
-        public InterruptedException(string message) : base(message) { }
     }
 
     public class CloneNotSupportedException : Exception
     {
-        public CloneNotSupportedException() { }
         public CloneNotSupportedException(string message) : base(message) { }
     }
 
     public class ClassNotFoundException : Exception
     {
-        public ClassNotFoundException() { }
         public ClassNotFoundException(string message) : base(message) { }
     }
 
     public class InstantiationException : Exception
     {
-        public InstantiationException() { }
         public InstantiationException(string message) : base(message) { }
     }
 }

@@ -8,7 +8,6 @@ namespace java.net
 {
     public class SocketException : java.io.IOException
     {
-        public SocketException() { }
         public SocketException(string message) : base(message) { }
 
         /// <summary>The java.net or java.io exception for a .NET socket or stream error.</summary>
@@ -40,25 +39,21 @@ namespace java.net
 
     public class ConnectException : SocketException
     {
-        public ConnectException() { }
         public ConnectException(string message) : base(message) { }
     }
 
     public class BindException : SocketException
     {
-        public BindException() { }
         public BindException(string message) : base(message) { }
     }
 
     public class SocketTimeoutException : java.io.InterruptedIOException
     {
-        public SocketTimeoutException() { }
         public SocketTimeoutException(string message) : base(message) { }
     }
 
     public class UnknownHostException : java.io.IOException
     {
-        public UnknownHostException() { }
         public UnknownHostException(string message) : base(message) { }
     }
 
@@ -95,18 +90,6 @@ namespace java.net
         }
 
         public string getHostAddress() => ip.ToString();
-        public sbyte[] getAddress() => (sbyte[])(object)ip.GetAddressBytes();
-
-        /// <summary>The name given or, failing that, looked up from the address (kept once found).</summary>
-        public string getHostName()
-        {
-            if (host == null)
-            {
-                try { host = Dns.GetHostEntry(ip).HostName; }
-                catch (Exception) { host = getHostAddress(); }
-            }
-            return host;
-        }
 
         public override string ToString() => host + "/" + getHostAddress();
         public override bool Equals(object o) => o is InetAddress a && a.ip.Equals(ip);
@@ -165,24 +148,13 @@ namespace java.net
             catch (Exception e) { throw SocketException.wrap(e); }
         }
 
-        public virtual java.io.InputStream getInputStream() { lock (this) return input ?? (input = new java.io.StreamInput(net(), this)); }
-        public virtual java.io.OutputStream getOutputStream() { lock (this) return output ?? (output = new java.io.StreamOutput(net(), this)); }
-
-        internal int available()
-        {
-            try { return sock.Available; }
-            catch (Exception e) { throw SocketException.wrap(e); }
-        }
+        public virtual java.io.InputStream getInputStream() { lock (this) return input ?? (input = new java.io.StreamInput(net())); }
+        public virtual java.io.OutputStream getOutputStream() { lock (this) return output ?? (output = new java.io.StreamOutput(net())); }
 
         public virtual InetAddress getInetAddress() => remote;
         public virtual int getPort() => port;
         public virtual InetAddress getLocalAddress() => local;
         public virtual int getLocalPort() => localPort;
-        /// <summary>Reads waiting longer than ms throw SocketTimeoutException; 0 waits for ever.</summary>
-        public virtual void setSoTimeout(int ms) => SocketException.run(() => sock.ReceiveTimeout = ms);
-        public virtual void setTcpNoDelay(bool on) => SocketException.run(() => sock.NoDelay = on);
-        public virtual void setKeepAlive(bool on) => SocketException.run(() => sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, on));
-        public virtual bool isClosed() => closed;
 
         /// <summary>Shuts the connection down first so reads blocked in other threads end.</summary>
         public virtual void close()
@@ -196,18 +168,11 @@ namespace java.net
             catch (Exception) { }
             sock.Close();
         }
-
-        public override string ToString() => "Socket[addr=" + remote + ",port=" + port + ",localport=" + localPort + "]";
     }
 
     public class ServerSocket
     {
         private readonly NetSocket listener;
-        private readonly int localPort;
-        private volatile bool closed;
-
-        public ServerSocket(int port) : this(port, 50, null) { }
-        public ServerSocket(int port, int backlog) : this(port, backlog, null) { }
 
         /// <summary>A null bindAddr listens on every local address.</summary>
         public ServerSocket(int port, int backlog, InetAddress bindAddr)
@@ -218,7 +183,6 @@ namespace java.net
             {
                 listener.Bind(new IPEndPoint(ip, port));
                 listener.Listen(backlog > 0 ? backlog : 50);
-                localPort = ((IPEndPoint)listener.LocalEndPoint).Port;
             }
             catch (Exception e)
             {
@@ -230,15 +194,7 @@ namespace java.net
         public virtual Socket accept()
         {
             try { return new Socket(listener.Accept(), null); }
-            catch (Exception e) { throw closed ? new SocketException("Socket is closed") : SocketException.wrap(e); }
-        }
-
-        public virtual int getLocalPort() => localPort;
-
-        public virtual void close()
-        {
-            closed = true;
-            listener.Close();
+            catch (Exception e) { throw SocketException.wrap(e); }
         }
     }
 
@@ -248,8 +204,6 @@ namespace java.net
         private readonly InetAddress local;
         private readonly int localPort;
 
-        public DatagramSocket() : this(0, null) { }
-        public DatagramSocket(int port) : this(port, null) { }
         public DatagramSocket(int port, InetAddress laddr) : this(port, laddr, false) { }
 
         /// <summary>A null laddr binds every local address; reuse sets SO_REUSEADDR first.</summary>
@@ -288,17 +242,12 @@ namespace java.net
 
         public virtual InetAddress getLocalAddress() => local;
         public virtual int getLocalPort() => localPort;
-        public virtual void setSoTimeout(int ms) => SocketException.run(() => sock.ReceiveTimeout = ms);
-        public virtual void close() => sock.Close();
     }
 
     public class MulticastSocket : DatagramSocket
     {
         public MulticastSocket() : this(0) { }
         public MulticastSocket(int port) : base(port, null, true) { }
-
-        public virtual void joinGroup(InetAddress group)
-            => SocketException.run(() => sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(group.ip)));
 
         public virtual void setTimeToLive(int ttl)
             => SocketException.run(() => sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, ttl));

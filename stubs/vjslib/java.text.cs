@@ -19,7 +19,6 @@ namespace java.text
             TimeZoneInfo tz = zone == null ? TimeZoneInfo.Local : zone.info;
             DateTime utc = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(date.getTime());
             DateTime t = TimeZoneInfo.ConvertTimeFromUtc(utc, tz);
-            TimeSpan off = tz.GetUtcOffset(utc);
             DateTimeFormatInfo names = DateTimeFormatInfo.InvariantInfo;
             var sb = new StringBuilder();
             for (int i = 0; i < pattern.Length;)
@@ -43,15 +42,8 @@ namespace java.text
                     case 'E': sb.Append(n >= 4 ? names.GetDayName(t.DayOfWeek) : names.GetAbbreviatedDayName(t.DayOfWeek)); break;
                     case 'd': sb.Append(pad(t.Day, n)); break;
                     case 'H': sb.Append(pad(t.Hour, n)); break;
-                    case 'k': sb.Append(pad(t.Hour == 0 ? 24 : t.Hour, n)); break;
-                    case 'K': sb.Append(pad(t.Hour % 12, n)); break;
-                    case 'h': sb.Append(pad((t.Hour + 11) % 12 + 1, n)); break;
                     case 'm': sb.Append(pad(t.Minute, n)); break;
                     case 's': sb.Append(pad(t.Second, n)); break;
-                    case 'S': sb.Append(pad(t.Millisecond, n)); break;
-                    case 'a': sb.Append(t.Hour < 12 ? "AM" : "PM"); break;
-                    case 'z': sb.Append(off == TimeSpan.Zero ? "GMT" : "GMT" + (off < TimeSpan.Zero ? "-" : "+") + off.ToString("hh\\:mm")); break;
-                    case 'Z': sb.Append((off < TimeSpan.Zero ? "-" : "+") + off.ToString("hhmm")); break;
                     default: sb.Append(c, n); break;
                 }
             }
@@ -61,23 +53,14 @@ namespace java.text
         private static string pad(int v, int width) => v.ToString(CultureInfo.InvariantCulture).PadLeft(width, '0');
     }
 
-    /// <summary>Java's pattern syntax ("00", "0.00", "#,##0.#"), rounding half-even, '.' as the point.</summary>
+    /// <summary>Java's pattern syntax for whole numbers ("00", "#,##0").</summary>
     public class DecimalFormat
     {
         private readonly string pattern;
-        private readonly int decimals;
 
-        public DecimalFormat(string pattern)
-        {
-            this.pattern = pattern;
-            int dot = pattern.IndexOf('.');
-            for (int i = dot + 1; dot >= 0 && i < pattern.Length && (pattern[i] == '0' || pattern[i] == '#'); i++) decimals++;
-        }
+        public DecimalFormat(string pattern) { this.pattern = pattern; }
 
         public virtual string format(long number) => orZero(number.ToString(pattern, CultureInfo.InvariantCulture));
-
-        public virtual string format(double number)
-            => orZero(Math.Round(number, Math.Min(decimals, 15), MidpointRounding.ToEven).ToString(pattern, CultureInfo.InvariantCulture));
 
         private static string orZero(string s) => s.Length == 0 ? "0" : s;
     }

@@ -25,7 +25,6 @@ namespace java.util
     public class NoSuchElementException : java.lang.RuntimeException
     {
         public NoSuchElementException() { }
-        public NoSuchElementException(string message) : base(message) { }
     }
 
     /// <summary>Synchronized on itself like Java's; null keys and values are refused.</summary>
@@ -57,7 +56,6 @@ namespace java.util
 
         public virtual bool containsKey(object key) { lock (this) return map.ContainsKey(key); }
         public virtual void clear() { lock (this) map.Clear(); }
-        public virtual int size() { lock (this) return map.Count; }
 
         public virtual Enumeration keys()
         {
@@ -68,18 +66,6 @@ namespace java.util
                 return new ArrayEnumeration(a);
             }
         }
-
-        public virtual Enumeration elements()
-        {
-            lock (this)
-            {
-                var a = new object[map.Count];
-                map.Values.CopyTo(a, 0);
-                return new ArrayEnumeration(a);
-            }
-        }
-
-        public new virtual object MemberwiseClone() => base.MemberwiseClone();
     }
 
     public class Properties : Hashtable
@@ -87,8 +73,6 @@ namespace java.util
         /// <summary>Null when missing or not a string, as in Java.</summary>
         public virtual string getProperty(string key) => get(key) as string;
         public virtual string getProperty(string key, string defaultValue) => getProperty(key) ?? defaultValue;
-        public virtual object setProperty(string key, string value) => put(key, value);
-        public virtual Enumeration propertyNames() => keys();
     }
 
     /// <summary>Synchronized on itself like Java's.</summary>
@@ -97,21 +81,12 @@ namespace java.util
         private readonly List<object> list = new List<object>();
 
         public virtual void addElement(object o) { lock (this) list.Add(o); }
-        public virtual bool add(object o) { addElement(o); return true; }
-        public virtual void insertElementAt(object o, int index) { lock (this) list.Insert(index, o); }
         public virtual object elementAt(int index) { lock (this) return list[index]; }
-        public virtual object get(int index) => elementAt(index);
-        public virtual object firstElement() { lock (this) return list.Count > 0 ? list[0] : throw new NoSuchElementException(); }
-        public virtual int indexOf(object o) { lock (this) return list.IndexOf(o); }
-        public virtual bool contains(object o) => indexOf(o) >= 0;
         public virtual bool removeElement(object o) { lock (this) return list.Remove(o); }
         public virtual void removeElementAt(int index) { lock (this) list.RemoveAt(index); }
         public virtual void removeAllElements() { lock (this) list.Clear(); }
         public virtual int size() { lock (this) return list.Count; }
-        public virtual bool isEmpty() => size() == 0;
         public virtual void copyInto(object[] anArray) { lock (this) list.CopyTo(anArray); }
-        public virtual Enumeration elements() { lock (this) return new ArrayEnumeration(list.ToArray()); }
-        public new virtual object MemberwiseClone() => base.MemberwiseClone();
     }
 
     public class StringTokenizer
@@ -119,7 +94,6 @@ namespace java.util
         private readonly string str, delims;
         private int pos;
 
-        public StringTokenizer(string str) : this(str, " \t\n\r\f") { }
         public StringTokenizer(string str, string delim) { this.str = str; delims = delim; }
 
         private int skipDelims(int p) { while (p < str.Length && delims.IndexOf(str[p]) >= 0) p++; return p; }
@@ -158,9 +132,6 @@ namespace java.util
             f.setTimeZone(TimeZone.getTimeZone("GMT"));
             return f.format(this);
         }
-
-        /// <summary>Like "Wed Aug 05 12:00:00 GMT 2026", in the local time zone.</summary>
-        public override string ToString() => new java.text.SimpleDateFormat("EEE MMM dd HH:mm:ss zzz yyyy").format(this);
     }
 
     public class TimeZone
@@ -195,6 +166,5 @@ namespace java.util
 
         public string getLanguage() => language;
         public string getCountry() => country;
-        public override string ToString() => country.Length == 0 ? language : language + "_" + country;
     }
 }
