@@ -25,7 +25,7 @@ public class GPSMsgCalc : System.Windows.Forms.Form {
     private System.ComponentModel.IContainer components;
     // One entry per APRS symbol, in symbol order from '!': "code,imageNumber,description", where code is
     // the 2-letter GPS symbol code and imageNumber the SymbolImageList key between "APRS" and ".bmp".
-    private static readonly string[] PrimarySymbolsSet = {
+    internal static readonly string[] PrimarySymbolsSet = {
         "BB,P0,Police/Sheriff", "BC,P1,Reserved", "BD,P2,Digipeater", "BE,P3,Phone", "BF,P4,DX Cluster",
         "BG,P5,HF Gateway", "BH,P6,Small Aircraft", "BI,P7,Mobile Satellite Station", "BJ,P8,Wheelchair",
         "BK,P9,Snowmobile", "BL,P10,Red Cross", "BM,P11,Boy Scouts", "BN,P12,House QTH (VHF)", "BO,P13,X",
@@ -48,7 +48,7 @@ public class GPSMsgCalc : System.Windows.Forms.Form {
         "LW,P86,Water Station", "LX,P87,xAPRS (Unix)", "LY,P88,Yagi at QTH", "LZ,P89,Reserved",
         "J1,P90,Reserved", "J2,P91,TNC Stream Switch", "J3,P92,Reserved", "J4,P93,TNC Stream Switch"
     };
-    private static readonly string[] SecondarySymbolsSet = {
+    internal static readonly string[] SecondarySymbolsSet = {
         "OB,S0,Emergency", "OC,S1,Reserved", "OD,S2,Digipeater (green star)", "OE,S3,Bank or ATM",
         "OF,S4,Power Plant", "OG,S5,Gateway", "OH,S6,Crash Site", "OI,S7,Cloudy", "OJ,S8,Firenet",
         "OK,S9,Snow", "OL,S10,Church", "OM,S11,Girl Scouts", "ON,S12,House (HF)", "OO,S13,Ambiguous",

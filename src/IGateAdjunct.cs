@@ -19,10 +19,6 @@ public class IGateAdjunct : java.lang.Thread, IGateInterface
     /// <summary>The last valid GPS fix, "DDMM.hhN" and "DDDMM.hhW"; null when none is waiting.</summary>
     private String fixLat = null, fixLon = null;
 
-    // GPS message symbol codes: first letter, range of the second, first symbol of the range.
-    private static readonly String[] primaryCodes = { "BBP!", "P090", "MRX:", "PAZA", "HSX[", "LAZa", "J14{" };
-    private static readonly String[] alternateCodes = { "OBP!", "A090", "NRX:", "AAZA", "DSX[", "SAZa", "Q14{" };
-
     public IGateAdjunct() : base(javAPRSSrvrCore.daemonGroup, "IGate Beacon")
     {
     }
@@ -119,10 +115,10 @@ public class IGateAdjunct : java.lang.Thread, IGateInterface
             String station = id.Substring(0, 7).Trim() + (id[7] == ' ' ? "" : "-" + id[7]);
             String msg = id.Substring(9, star - 9);
             char table = '/';
-            char symbol = symbolOf(msg, primaryCodes);
+            char symbol = symbolOf(msg, GPSMsgCalc.PrimarySymbolsSet);
             if (symbol == 0)
             {
-                symbol = symbolOf(msg, alternateCodes);
+                symbol = symbolOf(msg, GPSMsgCalc.SecondarySymbolsSet);
                 table = msg[2] == ' ' ? '\\' : msg[2];
             }
             if (symbol != 0)
@@ -194,15 +190,12 @@ public class IGateAdjunct : java.lang.Thread, IGateInterface
     }
 
     /// <summary>
-    /// The APRS symbol of the message's two-letter code in one table; 0 when it has none.
+    /// The APRS symbol of the message's two-letter code in one of the calculator's tables, whose
+    /// entries are in symbol order from '!'; 0 when it has none.
     /// </summary>
-    private static char symbolOf(String msg, String[] codes)
+    private static char symbolOf(String msg, String[] symbols)
     {
-        foreach (String range in codes)
-        {
-            if (msg[0] == range[0] && msg[1] >= range[1] && msg[1] <= range[2])
-                return (char)(range[3] + msg[1] - range[1]);
-        }
-        return (char)0;
+        int i = Array.FindIndex(symbols, entry => entry.StartsWith(msg.Substring(0, 2) + ","));
+        return i < 0 ? (char)0 : (char)('!' + i);
     }
 }
