@@ -71,6 +71,12 @@ public static class App
         Form = Program.runningform;
     }
 
+    /// <summary>Eight hex digits no test has used before, to tell its lines from others.</summary>
+    public static string Tag()
+    {
+        return Guid.NewGuid().ToString("N").Substring(0, 8);
+    }
+
     public static int FreePort()
     {
         TcpListener l = Listen();

@@ -12,7 +12,7 @@ public class CoreTests
     /// <summary>A packet no test has sent before.</summary>
     public static string NewPacket(string from = "N0CALL-5")
     {
-        return from + ">APRS,TCPIP*:>status " + Guid.NewGuid().ToString("N").Substring(0, 8) + " " + (++serial);
+        return from + ">APRS,TCPIP*:>status " + App.Tag() + " " + (++serial);
     }
 
     private static Line LoggedIn(string port, string call = "N0CALL", string pass = "13023")

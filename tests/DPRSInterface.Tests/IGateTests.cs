@@ -5,10 +5,6 @@ using Xunit;
 public class IGateTests
 {
     private const string Gated = ",qAR,KD0ABC-1:";
-    private static string Tag()
-    {
-        return Guid.NewGuid().ToString("N").Substring(0, 8);
-    }
 
     /// <summary>The line with its $$CRC prefix: CRC-16 (reflected 0x8408, from 0xFFFF, complemented) of the line and CR.</summary>
     private static string Crc(string line)
@@ -37,7 +33,7 @@ public class IGateTests
         Assert.Equal("$$CRC3834,KD0ABC-1>API282,DSTAR*:!4012.34N/08123.45W>test", Crc("KD0ABC-1>API282,DSTAR*:!4012.34N/08123.45W>test"));
         using (Line client = App.Connect("noEchoPorts"))
         {
-            string tag = Tag(), bad = Crc("KD0RF-1>API282,DSTAR*:>bad " + tag).Replace(">bad", ">BAD"), good = "KD0RF-2>API282,DSTAR*:>good " + tag;
+            string tag = App.Tag(), bad = Crc("KD0RF-1>API282,DSTAR*:>bad " + tag).Replace(">bad", ">BAD"), good = "KD0RF-2>API282,DSTAR*:>good " + tag;
             App.RadioLine.Send(bad + "\r" + Crc(good) + "\r");
             string expected = good.Replace(":", Gated);
             Assert.Equal(expected, App.UpstreamLine.ReadUntil(tag));
@@ -48,7 +44,7 @@ public class IGateTests
     [Fact]
     public void GpsModeReportIsGatedWithItsFixAndSymbol()
     {
-        string tag = Tag();
+        string tag = App.Tag();
         App.RadioLine.Send(Xor("$GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W", 1) + "\r"
             + Xor("KD0GPS 7,BB  rmc" + tag, 0) + "\r"
             + Xor("$GPGGA,123519,4012.5,N,08123.456,W,1,08,0.9,545.4,M,46.9,M,,", 1) + "\r"
@@ -63,7 +59,7 @@ public class IGateTests
     [Fact]
     public void MessageToAStationHeardOnRfGoesToTheRadioInThirdPartyForm()
     {
-        string tag = Tag(), call = "KD0HRD-4";
+        string tag = App.Tag(), call = "KD0HRD-4";
         App.RadioLine.Send(Crc(call + ">API282,DSTAR*:>heard " + tag) + "\r");
         Assert.NotNull(App.UpstreamLine.ReadUntil(tag));
         string msg = ":" + call.PadRight(9) + ":hi " + tag + "{1";

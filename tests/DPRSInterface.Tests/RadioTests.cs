@@ -8,11 +8,6 @@ using Xunit;
 [Collection("App")]
 public class RadioTests
 {
-    private static string Tag()
-    {
-        return Guid.NewGuid().ToString("N").Substring(0, 8);
-    }
-
     /// <summary>Runs the body with View > Direct set as asked, then sets it back.</summary>
     private static void InMode(bool direct, Action body)
     {
@@ -77,7 +72,7 @@ public class RadioTests
             {
                 c.Connect(IPAddress.Loopback, App.Ports["SerialToTCPPorts"]);
                 Line client = new Line(c.Client);
-                string up = "to radio " + Tag(), down = "from radio " + Tag();
+                string up = "to radio " + App.Tag(), down = "from radio " + App.Tag();
                 client.Send(up + "\r");
                 Assert.EndsWith("\r" + up + "\r", Sent(up));
                 App.RadioLine.Send(down + "\r");
@@ -90,7 +85,7 @@ public class RadioTests
     [Fact]
     public void SendGoesOutAsTypedInDirectAndAsAChatLineInChecksumMode()
     {
-        string direct = "direct " + Tag(), chat = "chat " + Tag();
+        string direct = "direct " + App.Tag(), chat = "chat " + App.Tag();
         InMode(true, () => Press("SendBox", "SendBtn", direct));
         Assert.EndsWith("\r" + direct + "\r", Sent(direct));
         InMode(false, () => Press("SendBox", "SendBtn", chat));
@@ -101,7 +96,7 @@ public class RadioTests
     [Fact]
     public void QuerySendsItsTextWrapped()
     {
-        string q = Tag();
+        string q = App.Tag();
         InMode(true, () => Press("QueryBox", "QueryBtn", q));
         Assert.EndsWith("\r\r\n?D*" + q + "?\r", Sent(q));
     }
@@ -111,7 +106,7 @@ public class RadioTests
     {
         InMode(false, () =>
         {
-            string good = "KD0XYZ 5,good " + Tag(), bad = "KD0XYZ 5,bad " + Tag();
+            string good = "KD0XYZ 5,good " + App.Tag(), bad = "KD0XYZ 5,bad " + App.Tag();
             App.RadioLine.Send(bad + "*" + (Xor(bad) ^ 1).ToString("X") + "\r" + good + "*" + Xor(good).ToString("X") + "\r");
             string box = Box(good);
             Assert.Contains(good, box);
