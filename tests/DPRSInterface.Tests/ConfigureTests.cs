@@ -108,8 +108,11 @@ public class ConfigureTests
     {
         Restoring(() =>
         {
+            // The first launch, with nothing saved, sends with the checksum and leaves Direct unchecked.
+            Registry.CurrentUser.DeleteSubKeyTree(Form1.RegistryRoot, false);
+            Assert.Equal("False,True", Relaunch(f => Direct(f).Checked + "," + App.Field<bool>(f, "checksumMode")));
             // Each launch clicks View > Direct; the next launch shows the check mark it left.
-            bool was = Relaunch(f => Direct(f).Checked);
+            bool was = false;
             for (int i = 0; i < 2; i++)
             {
                 bool now = Relaunch(f => { Direct(f).PerformClick(); return Direct(f).Checked; });
