@@ -97,7 +97,7 @@ public class msgOnlySend : APRSSocketWrite
 		positQueue.cacheTime = inputQueue.historyCheck.cacheTime;
 		if(!cachedPos.Equals(positQueue.getDupe(cachedPos)))
 		{
-		  if(!this.Equals(cachedPos.inputLine.rcvSocket.APRSOutSocket))
+		  if(cachedPos.inputLine.rcvSocket == null || !this.Equals(cachedPos.inputLine.rcvSocket.APRSOutSocket))
 		  {
 				// Length is position + message + position, e.g. 40 + 60 + 40 = 140 bytes.
 				outBytes = new sbyte[outPacket.cleanedPacket.Length+cachedPos.cleanedPacket.Length+cachedPos.cleanedPacket.Length];
