@@ -554,7 +554,8 @@ public partial class Form1 : Form
     {
         public virtual string getLog()
         {
-            byte[] msArray = ms.ToArray();
+            byte[] msArray;
+            lock (ms) msArray = ms.ToArray();
             // Only the last 30000 bytes of the log are returned. With 45000 bytes logged, count is
             // 30000 and copying starts at offset 15000. With fewer than 30000 bytes the whole log
             // is returned.
@@ -592,7 +593,18 @@ public partial class Form1 : Form
                 ctr += 1;
             }
             try {
-                ms.Write(buf, 0, count);
+                // Standard output and error write here from many threads. Only the last 30000
+                // bytes are ever shown, so once twice that is held the older output is let go.
+                lock (ms)
+                {
+                    ms.Write(buf, 0, count);
+                    if (ms.Length > 60000)
+                    {
+                        byte[] last = ms.ToArray();
+                        ms.SetLength(0);
+                        ms.Write(last, last.Length - 30000, 30000);
+                    }
+                }
             }
             catch (System.Exception e) {
                 // .NET stream errors are rethrown as Java IOException, which is what Java stream
@@ -605,7 +617,7 @@ public partial class Form1 : Form
         {
             try {
                 // Only the low 8 bits of b are kept.
-                ms.WriteByte((byte)b);
+                lock (ms) ms.WriteByte((byte)b);
             }
             catch (System.Exception e) {
                 throw new java.io.IOException(e.Message);
