@@ -748,10 +748,13 @@ namespace WB8ELKDPRSInterface
             public virtual string httpDate(Date indate)
             {
                 // datef is static and shared, so the time zone is set on each use before
-                // formatting.
-                datef.setTimeZone(gmtTZ);
-                string result = datef.format(indate);
-                return result;
+                // formatting, one writer thread at a time.
+                lock (datef)
+                {
+                    datef.setTimeZone(gmtTZ);
+                    string result = datef.format(indate);
+                    return result;
+                }
             }
 
             [JavaFlags(4227077), JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
