@@ -163,7 +163,7 @@ public partial class Config : Form
         this.IDBox.AsciiOnly = true;
         this.IDBox.HidePromptOnLeave = true;
         this.IDBox.Location = new System.Drawing.Point(234, 6);
-        this.IDBox.Mask = ">AAAAAAA";
+        this.IDBox.Mask = ">A";
         this.IDBox.Name = "IDBox";
         this.IDBox.Size = new System.Drawing.Size(14, 20);
         this.IDBox.TabIndex = 2;
