@@ -483,22 +483,20 @@ public class GPSMsgCalc : System.Windows.Forms.Form {
         for (int i = 0; i < GPSMsgCalc.PrimarySymbolsSet.Length; i++) {
             // Each entry is "code,imageNumber,description". The image key "APRS" + field 1 +
             // ".bmp" must match a key set in SymbolImageList.
-            var stringTokenizer = GPSMsgCalc.PrimarySymbolsSet[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            GPSMsgCalc.GPSSymbol[i] = stringTokenizer[0];
-            var package_ = stringTokenizer[1];
+            var fields = GPSMsgCalc.PrimarySymbolsSet[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            GPSMsgCalc.GPSSymbol[i] = fields[0];
 
-            this.SymbolView.Items.Add(new System.Windows.Forms.ListViewItem(stringTokenizer[2], "APRS" + package_ + ".bmp", listViewGroup));
+            this.SymbolView.Items.Add(new System.Windows.Forms.ListViewItem(fields[2], "APRS" + fields[1] + ".bmp", listViewGroup));
         }
         listViewGroup = this.SymbolView.Groups["SecondarySymbols"];
         for (int i = 0; i < GPSMsgCalc.SecondarySymbolsSet.Length; i++) {
-            var stringTokenizer = GPSMsgCalc.SecondarySymbolsSet[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            var fields = GPSMsgCalc.SecondarySymbolsSet[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             // Secondary entries are stored after all primary ones. GPSSymbol index therefore
             // matches the ListView item index used by selectedndx, as long as both groups load in
             // this order.
-            GPSMsgCalc.GPSSymbol[GPSMsgCalc.PrimarySymbolsSet.Length + i] = stringTokenizer[0];
-            var package_ = stringTokenizer[1];
+            GPSMsgCalc.GPSSymbol[GPSMsgCalc.PrimarySymbolsSet.Length + i] = fields[0];
 
-            this.SymbolView.Items.Add(new System.Windows.Forms.ListViewItem(stringTokenizer[2], "APRS" + package_ + ".bmp", listViewGroup));
+            this.SymbolView.Items.Add(new System.Windows.Forms.ListViewItem(fields[2], "APRS" + fields[1] + ".bmp", listViewGroup));
         }
         // Selecting the first item raises ItemSelectionChanged, which sets the initial message
         // before any input.
@@ -506,11 +504,9 @@ public class GPSMsgCalc : System.Windows.Forms.Form {
     }
 
     private void SymbolView_ItemSelectionChanged(Object sender, System.Windows.Forms.ListViewItemSelectionChangedEventArgs e) {
-        String text = e.Item.ImageKey;
-
         // Only secondary images (keys "APRSS…") take an overlay. A disabled box makes
         // SetGPSMessage emit a space instead.
-        OverlayTextBox1.Enabled = text.StartsWith("APRSS");
+        OverlayTextBox1.Enabled = e.Item.ImageKey.StartsWith("APRSS");
         // Deselection also raises this event, so selectedndx follows the last item whose state
         // changed.
         this.selectedndx = e.ItemIndex;
@@ -558,34 +554,34 @@ public class GPSMsgCalc : System.Windows.Forms.Form {
     private void SetGPSMessage() {
         // Builds "<symbol><overlay or space> <text>"; the text keeps leading spaces and loses
         // trailing ones.
-        nsStringBuffer stringBuffer = new nsStringBuffer(GPSMsgCalc.GPSSymbol[this.selectedndx]);
+        nsStringBuffer message = new nsStringBuffer(GPSMsgCalc.GPSSymbol[this.selectedndx]);
         if (OverlayTextBox1.Enabled) {
             if (OverlayTextBox1.Text.Trim().Length == 0) {
-                stringBuffer.append(' ');
+                message.append(' ');
             } else {
-                stringBuffer.append(OverlayTextBox1.Text);
+                message.append(OverlayTextBox1.Text);
             }
         } else {
-            stringBuffer.append(' ');
+            message.append(' ');
         }
         // One space always separates the symbol and overlay pair from the text, even when the text
         // is empty.
-        stringBuffer.append(' ');
-        stringBuffer.append(this.GPSTextBox.Text.TrimEnd((char[])null));
+        message.append(' ');
+        message.append(this.GPSTextBox.Text.TrimEnd());
         // The checksum input is the callsign padded to 8 characters, a comma, then the message
         // body. "K1ABC" becomes "K1ABC   ," so the pad spaces count in the XOR.
-        nsStringBuffer stringBuffer2 = new nsStringBuffer(this.MyCallTextBox.Text.Trim().PadRight(8));
-        stringBuffer2.append(',');
-        stringBuffer2.append(stringBuffer.ToString());
+        nsStringBuffer checksumInput = new nsStringBuffer(this.MyCallTextBox.Text.Trim().PadRight(8));
+        checksumInput.append(',');
+        checksumInput.append(message.ToString());
         // XOR of every character, seeded with the first. The result is written in hex with no zero
         // padding, so a value of 0x0A shows as "*A".
-        char c = stringBuffer2.charAt(0);
-        for (int i = 1; i < stringBuffer2.length(); i++) {
-            c = (char)(c ^ stringBuffer2.charAt(i));
+        char checksum = checksumInput.charAt(0);
+        for (int i = 1; i < checksumInput.length(); i++) {
+            checksum = (char)(checksum ^ checksumInput.charAt(i));
         }
-        stringBuffer.append('*');
-        stringBuffer.append(((int)c).ToString("X"));
-        this.C1MessageBox.Text = stringBuffer.ToString();
+        message.append('*');
+        message.append(((int)checksum).ToString("X"));
+        this.C1MessageBox.Text = message.ToString();
     }
 
     private void MyCallTextBox_Validating(Object sender, System.ComponentModel.CancelEventArgs e) {
