@@ -471,24 +471,24 @@ public partial class Config : Form
 		{
 			@params.put("WinSerialFlowCtrl", "none");
 		}
-		string tempBox = CallsignBox.Text.Trim();
+		string boxText = CallsignBox.Text.Trim();
 		@params.put("Validation", ValidationBox.Text.Trim());
 		// With an ID of "9" and callsign "N0CALL" the keys become "N0CALL-9" and "N0CALL-9D"; with
 		// no ID, "N0CALL" and "N0CALL-DS".
 		if (IDBox.Text.Trim().Length > 0)
 		{
-			@params.put("IGateCall", new java.lang.StringBuffer().append(tempBox).append('-').append(IDBox.Text).ToString());
-			@params.put("userCall", new java.lang.StringBuffer().append(tempBox).append('-').append(IDBox.Text).append('D').ToString());
+			@params.put("IGateCall", new java.lang.StringBuffer().append(boxText).append('-').append(IDBox.Text).ToString());
+			@params.put("userCall", new java.lang.StringBuffer().append(boxText).append('-').append(IDBox.Text).append('D').ToString());
 		}
 		else
 		{
-			@params.put("IGateCall", tempBox);
-			@params.put("userCall", new java.lang.StringBuffer().append(tempBox).append("-DS").ToString());
+			@params.put("IGateCall", boxText);
+			@params.put("userCall", new java.lang.StringBuffer().append(boxText).append("-DS").ToString());
 		}
-		tempBox = LatBox.Text.Trim();
+		boxText = LatBox.Text.Trim();
 		// A masked box may trim down to a lone separator such as "." when left empty, so one
 		// character or less counts as no position.
-		if (tempBox.Length <= 1)
+		if (boxText.Length <= 1)
 		{
 			@params.put("IGateLat", "");
 		}
@@ -498,16 +498,16 @@ public partial class Config : Form
 			{
 				// A parse failure shows an error and stores an empty latitude instead of aborting
 				// the save.
-				@params.put("IGateLat", java.lang.Double.toString(decimal.ToDouble(decimal.Parse(tempBox))));
+				@params.put("IGateLat", java.lang.Double.toString(decimal.ToDouble(decimal.Parse(boxText))));
 			}
 			catch (System.Exception)
 			{
-				MessageBox.Show(new java.lang.StringBuffer().append("Invalid Latitude: ").append(tempBox).ToString(), "Invalid Number", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(new java.lang.StringBuffer().append("Invalid Latitude: ").append(boxText).ToString(), "Invalid Number", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				@params.put("IGateLat", "");
 			}
 		}
-		tempBox = LonBox.Text.Trim();
-		if (tempBox.Length <= 1)
+		boxText = LonBox.Text.Trim();
+		if (boxText.Length <= 1)
 		{
 			@params.put("IGateLon", "");
 		}
@@ -515,11 +515,11 @@ public partial class Config : Form
 		{
 			try
 			{
-				@params.put("IGateLon", java.lang.Double.toString(decimal.ToDouble(decimal.Parse(tempBox))));
+				@params.put("IGateLon", java.lang.Double.toString(decimal.ToDouble(decimal.Parse(boxText))));
 			}
 			catch (System.Exception)
 			{
-				MessageBox.Show(new java.lang.StringBuffer().append("Invalid Longitude: ").append(tempBox).ToString(), "Invalid Number", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(new java.lang.StringBuffer().append("Invalid Longitude: ").append(boxText).ToString(), "Invalid Number", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				@params.put("IGateLon", "");
 			}
 		}
@@ -562,7 +562,6 @@ public partial class Config : Form
 	public new virtual object MemberwiseClone()
 	{
 		ObjectImpl.clone(this);
-		object o = base.MemberwiseClone();
-		return o;
+		return base.MemberwiseClone();
 	}
 }

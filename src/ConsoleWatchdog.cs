@@ -82,7 +82,6 @@ public sealed class ConsoleWatchdog : java.lang.Thread
 	public override object MemberwiseClone()
 	{
 		ObjectImpl.clone(this);
-		object o = base.MemberwiseClone();
-		return o;
+		return base.MemberwiseClone();
 	}
 }

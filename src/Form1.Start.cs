@@ -33,14 +33,14 @@ public partial class Form1
             javAPRSSrvrCore.igate.setRadio((TNCSerialInterface)tnc.newInstance());
         // Every telnet serial connection is a new instance of the module on the one link.
         SerialToTCPPort.openPorts(tnc, @params);
-        String port = new java.util.StringTokenizer(javAPRSSrvrCore.getListParam("SerialToTCPPorts"), ";").nextToken();
+        String hostPort = new java.util.StringTokenizer(javAPRSSrvrCore.getListParam("SerialToTCPPorts"), ";").nextToken();
         try
         {
-            sm = new SerialMonitor(this, port, javAPRSSrvrCore.getListParam("IGateCall"), checksumMode);
+            sm = new SerialMonitor(this, hostPort, javAPRSSrvrCore.getListParam("IGateCall"), checksumMode);
         }
         catch (System.Exception ex)
         {
-            java.lang.System.err.println(new java.util.Date().toGMTString() + " Serial Monitor: cannot connect to " + port + ": " + ex.Message);
+            java.lang.System.err.println(new java.util.Date().toGMTString() + " Serial Monitor: cannot connect to " + hostPort + ": " + ex.Message);
         }
         SendBox.Enabled = SendBtn.Enabled = true;
         QueryBox.Enabled = QueryBtn.Enabled = !checksumMode;

@@ -234,7 +234,7 @@ public partial class Form1 : Form
      void SendBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
     {
       // Enter sends the text and is marked handled so the key does not reach the text box.
-      if (e.KeyChar == (char)13)
+      if (e.KeyChar == '\r')
       {
         SendBtn_Click(sender, e);
         e.Handled = true;
@@ -246,7 +246,7 @@ public partial class Form1 : Form
     void QueryBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
     {
       // Enter sends the query and is marked handled so the key does not reach the text box.
-      if (e.KeyChar == (char)13)
+      if (e.KeyChar == '\r')
       {
         QueryBtn_Click(sender, e);
         e.Handled = true;
