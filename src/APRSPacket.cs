@@ -218,10 +218,10 @@ public class APRSPacket {
     /// gives about 111.2.
     /// </summary>
     private double CalcDistance(double lat1, double lon1, double lat2, double lon2) {
-        lat1 = lat1 * 3.141592653589793 / 180d;
-        lon1 = lon1 * 3.141592653589793 / 180d;
-        lat2 = lat2 * 3.141592653589793 / 180d;
-        lon2 = lon2 * 3.141592653589793 / 180d;
+        lat1 = lat1 * java.lang.Math.PI / 180d;
+        lon1 = lon1 * java.lang.Math.PI / 180d;
+        lat2 = lat2 * java.lang.Math.PI / 180d;
+        lon2 = lon2 * java.lang.Math.PI / 180d;
         // 1 - cos(2x) over 2 equals sin squared of x, the haversine of the half-angle difference.
         double latHav = (1d - java.lang.Math.cos(2d * ((lat1 - lat2) / 2d))) / 2d;
         double lonHav = (1d - java.lang.Math.cos(2d * ((lon1 - lon2) / 2d))) / 2d;
@@ -247,14 +247,14 @@ public class APRSPacket {
         return value;
     }
     /// <summary>
-    /// Unlike String.Split-free trimming, empty fields are kept: "a,,b" gives three parts and ""
-    /// gives one empty part.
+    /// Splits at every separator and keeps empty fields: "a,,b" gives three parts and "" gives
+    /// one empty part.
     /// </summary>
-    private string[] split(string str, char x) {
+    private string[] split(string str, char separator) {
         java.util.Vector parts = new java.util.Vector();
         string current = "";
         for (int i = 0; i < str.Length; i++) {
-            if (str[i] == x) {
+            if (str[i] == separator) {
                 parts.addElement(current);
                 current = "";
             } else {

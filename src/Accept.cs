@@ -121,7 +121,7 @@ public class port1313Accept: acceptSocket
     /// </summary>
     public bool isOnHubList(java.net.InetAddress connector)
     {
-        return connector == null ? false : (acceptSocket.hubsList.containsKey(connector) || hubConnOk.containsKey(connector));
+        return connector != null && (acceptSocket.hubsList.containsKey(connector) || hubConnOk.containsKey(connector));
     }
 }
 

@@ -54,11 +54,11 @@ sealed public partial class LineInputStream
 
  private sbyte[] getLine()
  {
-  int rcvd = -1;
+  int eolPtr = -1;
   if(bolPtr >= 0)
-	rcvd = findEOL(bolPtr+1);
+	eolPtr = findEOL(bolPtr+1);
 
-  while(rcvd < 0)
+  while(eolPtr < 0)
   {
 	// Buffer full: slide the pending line to the front to make room, e.g. bolPtr 100 and eodPtr
 	// 512 move 412 bytes to index 0.
@@ -66,7 +66,7 @@ sealed public partial class LineInputStream
 	  if(bolPtr > 0)
 	  {
 		eodPtr = eodPtr - bolPtr;
-		java.lang.System.arraycopy(buffer,(int) bolPtr,buffer,(int) 0,(int) eodPtr);
+		java.lang.System.arraycopy(buffer,bolPtr,buffer,0,eodPtr);
 		bolPtr = 0;
 	  }
 	  else
@@ -77,19 +77,19 @@ sealed public partial class LineInputStream
 
 		sbyte[] outputBuf = (sbyte[]) buffer.Clone();
 
-		while(rcvd < 0)
+		while(eolPtr < 0)
 		{
 		  int len = readBuffer(0,buffer.Length);
 		  if(len < 0)
 			return(null);
 
-		  rcvd = findEOL(0);
+		  eolPtr = findEOL(0);
 
-		  if(rcvd < 0 && javAPRSSrvrCore.yieldThreads)
+		  if(eolPtr < 0 && javAPRSSrvrCore.yieldThreads)
 			Thread.yield();
 		}
 		
-		bolPtr = findBOL(rcvd+1);
+		bolPtr = findBOL(eolPtr+1);
 		
 		return(outputBuf);
 	  }
@@ -113,18 +113,18 @@ sealed public partial class LineInputStream
 	}
 
 	if(bolPtr >= 0)
-	  rcvd = findEOL(at);
+	  eolPtr = findEOL(at);
 
-	if(rcvd < 0 && javAPRSSrvrCore.yieldThreads) 
+	if(eolPtr < 0 && javAPRSSrvrCore.yieldThreads) 
 		Thread.yield();
   }
 
   // The line excludes its terminator; the next start is found past any further CR or LF.
-  sbyte[] retBuf = new sbyte[rcvd - bolPtr];
+  sbyte[] retBuf = new sbyte[eolPtr - bolPtr];
 
-  java.lang.System.arraycopy(buffer,(int) bolPtr,retBuf,(int) 0,(int) (rcvd-bolPtr));
+  java.lang.System.arraycopy(buffer,bolPtr,retBuf,0,eolPtr-bolPtr);
 
-  bolPtr = findBOL(rcvd+1);
+  bolPtr = findBOL(eolPtr+1);
  
    return(retBuf);
  }
@@ -134,8 +134,8 @@ sealed public partial class LineInputStream
   for(int i = startPt;i < eodPtr;i++)
 	switch(buffer[i])
 	{
-	  case(int)Consts.CR:
-	  case(int)Consts.LF:
+	  case Consts.CR:
+	  case Consts.LF:
 		continue;
 	  default:
 		return(i);
@@ -151,8 +151,8 @@ sealed public partial class LineInputStream
   for(int i = startPt;i < eodPtr;i++)
     switch(buffer[i])
 	{
-	  case(int)Consts.CR:
-	  case(int)Consts.LF:
+	  case Consts.CR:
+	  case Consts.LF:
 		return(i);
 	}  
 

@@ -112,7 +112,7 @@ public abstract partial class acceptSocket
             {
                 try
                 {
-                    localdp.setLength(dummybuf.Length);
+                    localdp.setLength(receiveBuf.Length);
                     ds.receive(localdp);
                     if (javAPRSSrvrCore.theApp != null)
                         javAPRSSrvrCore.theApp.incUDPBytesIn(localdp.getLength());
@@ -120,7 +120,7 @@ public abstract partial class acceptSocket
                     {
                         if (conn.APRSOutSocket != null && localdp.getAddress().Equals(conn.APRSOutSocket.rmtAddr))
                         {
-                            String text = com.ms.vjsharp.lang.StringImpl.createString(dummybuf, 0, 0, localdp.getLength());
+                            String text = com.ms.vjsharp.lang.StringImpl.createString(receiveBuf, 0, 0, localdp.getLength());
                             foreach (String line in text.Split('\r', '\n'))
                                 if (line.Trim().Length > 0)
                                     inputQueue.add(new lineIn(conn, javAPRSSrvrCore.getASCIIBytes(line.Trim())));

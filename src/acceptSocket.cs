@@ -130,15 +130,15 @@ public abstract partial class acceptSocket : java.lang.Thread {
     }
     private sealed partial class UDPReader : java.lang.Thread {
         private readonly java.net.DatagramSocket ds;
-        private readonly sbyte[] dummybuf;
+        private readonly sbyte[] receiveBuf;
         private readonly java.net.DatagramPacket localdp;
         private acceptSocket parent;
         public UDPReader(acceptSocket parent, java.net.DatagramSocket ds) : base(javAPRSSrvrCore.udpGroup, "UDPReader - " + ds.getLocalAddress() + ":" + ds.getLocalPort()) {
             this.parent = parent;
             // Incoming datagrams are read into a fixed 512-byte buffer; longer datagrams are
             // truncated by the socket.
-            dummybuf = new sbyte[512];
-            localdp = new java.net.DatagramPacket(dummybuf, dummybuf.Length);
+            receiveBuf = new sbyte[512];
+            localdp = new java.net.DatagramPacket(receiveBuf, receiveBuf.Length);
             this.ds = ds;
             start();
         }

@@ -71,8 +71,7 @@ sealed public partial class javAPRSSrvrCore
     [MethodImpl(MethodImplOptions.Synchronized)]
     public long getTCPBytesIn()
     {
-        long result = TCPBytesIn;
-        return result;
+        return TCPBytesIn;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
@@ -84,8 +83,7 @@ sealed public partial class javAPRSSrvrCore
     [MethodImpl(MethodImplOptions.Synchronized)]
     public long getTCPBytesOut()
     {
-        long result = TCPBytesOut;
-        return result;
+        return TCPBytesOut;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
@@ -97,8 +95,7 @@ sealed public partial class javAPRSSrvrCore
     [MethodImpl(MethodImplOptions.Synchronized)]
     public long getUDPBytesIn()
     {
-        long result = UDPBytesIn;
-        return result;
+        return UDPBytesIn;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
@@ -110,8 +107,7 @@ sealed public partial class javAPRSSrvrCore
     [MethodImpl(MethodImplOptions.Synchronized)]
     public long getUDPBytesOut()
     {
-        long result = UDPBytesOut;
-        return result;
+        return UDPBytesOut;
     }
 
     public static String userCall;
@@ -288,11 +284,11 @@ sealed public partial class javAPRSSrvrCore
         // current DNS.
         java.security.Security.setProperty("networkaddress.cache.ttl", "0");
         // Two extra bytes hold the CR LF appended below.
-        sbyte[] tb = new sbyte[javAPRSSrvrCore.versionComment.Length + 2];
-        StringImpl.getBytes(javAPRSSrvrCore.versionComment, 0, javAPRSSrvrCore.versionComment.Length, tb, 0);
-        tb[tb.Length - 2] = Consts.CR;
-        tb[tb.Length - 1] = Consts.LF;
-        versionLineCrLf = tb;
+        sbyte[] versionBytes = new sbyte[javAPRSSrvrCore.versionComment.Length + 2];
+        StringImpl.getBytes(javAPRSSrvrCore.versionComment, 0, javAPRSSrvrCore.versionComment.Length, versionBytes, 0);
+        versionBytes[versionBytes.Length - 2] = Consts.CR;
+        versionBytes[versionBytes.Length - 1] = Consts.LF;
+        versionLineCrLf = versionBytes;
         // Both names refer to the same Properties object.
         @params = defaultParams = new Properties();
         // Stored password starts as the encrypted form of null, the value isPassword compares

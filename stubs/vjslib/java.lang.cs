@@ -178,6 +178,7 @@ namespace java.lang
 
     public static class Math
     {
+        public const double PI = global::System.Math.PI;
         public static int min(int a, int b) => global::System.Math.Min(a, b);
         public static double cos(double a) => global::System.Math.Cos(a);
         public static double atan2(double y, double x) => global::System.Math.Atan2(y, x);
