@@ -93,15 +93,15 @@ public class IGateAdjunct : java.lang.Thread, IGateInterface
         }
         else if (line.StartsWith("$GPRMC") || line.StartsWith("$GPGGA"))
         {
-            String[] f = line.Split(',');
+            String[] fields = line.Split(',');
             fixLat = fixLon = null;
-            if (!SerialMonitor.checksumHolds(line) || f.Length < 7)
+            if (!SerialMonitor.checksumHolds(line) || fields.Length < 7)
                 return;
             int at = line.StartsWith("$GPRMC") ? 3 : 2;
-            if (line.StartsWith("$GPRMC") ? f[2].Equals("A") : (f[6].Length > 0 && f[6] != "0"))
+            if (line.StartsWith("$GPRMC") ? fields[2].Equals("A") : (fields[6].Length > 0 && fields[6] != "0"))
             {
-                fixLat = nmeaPos(f[at], 4) + f[at + 1];
-                fixLon = nmeaPos(f[at + 2], 5) + f[at + 3];
+                fixLat = nmeaPos(fields[at], 4) + fields[at + 1];
+                fixLon = nmeaPos(fields[at + 2], 5) + fields[at + 3];
             }
         }
         else if (line.Length > 12 && line[8] == ',' && line[0] != '$' && fixLat != null)

@@ -20,10 +20,10 @@ private readonly int localPort;
  public static void  openPorts(java.lang.Class serial, java.util.Properties config)
         {
             serialclass = serial;
-            String slpList = getListParam(config, "SerialToTCPPorts");
-            if (slpList.Length > 0)
+            String portList = getListParam(config, "SerialToTCPPorts");
+            if (portList.Length > 0)
             {
-                java.util.StringTokenizer tok = new java.util.StringTokenizer(slpList, ";");
+                java.util.StringTokenizer tok = new java.util.StringTokenizer(portList, ";");
                 while (tok.hasMoreTokens())
                     new SerialToTCPPort(tok.nextToken());
             }
@@ -44,9 +44,8 @@ private readonly int localPort;
  /// </summary>
  private static java.net.InetAddress getLocalAddress(java.net.Socket sock, java.net.InetAddress localAddr)
         {
-            java.net.InetAddress tmpAddr = sock.getLocalAddress();
-            java.net.InetAddress lAddr = (tmpAddr == null) ? localAddr != null ? localAddr : java.net.InetAddress.getLocalHost() : tmpAddr;
-            return lAddr;
+            java.net.InetAddress sockAddr = sock.getLocalAddress();
+            return (sockAddr == null) ? localAddr != null ? localAddr : java.net.InetAddress.getLocalHost() : sockAddr;
         }
 
  /// <summary>

@@ -65,9 +65,7 @@ public class logSend : APRSSocketWrite
 	outPacket.inputLine.rcvdTime + ":" +
 	outPacket.inputLine.rcvSocket.userLogin + "]";
 
-  sbyte[] logFrom = StringImpl.getBytes(from);
-
-  return(logFrom);
+  return(StringImpl.getBytes(from));
  }
 
  public override sbyte[] SendPacket(packet outPacket)

@@ -66,9 +66,7 @@ sealed public class multicastWrite : APRSSocketWrite
 
  public override sbyte[] SendPacket(packet outPacket)
  {
-  sbyte[] outPayload = outPacket.cleanedPacket;
-
-  return(outPayload);
+  return(outPacket.cleanedPacket);
  }
 
  public override void sendData(packet packetOut)
