@@ -63,8 +63,7 @@ namespace WB8ELKDPRSInterface
         public override object MemberwiseClone()
         {
             ObjectImpl.clone(this);
-            object result = base.MemberwiseClone();
-            return result;
+            return base.MemberwiseClone();
         }
 	}
 }

@@ -169,26 +169,26 @@ namespace WB8ELKDPRSInterface
         [JavaFlags(24)]
         public static string makeHTMLRow(string[] entries, string entryType, int index)
         {
-            string text = StringImpl.concat("<", entryType);
+            string openTag = StringImpl.concat("<", entryType);
             string result;
             if (StringImpl.length(entries[index]) == 0)
             {
                 if (StringImpl.length(entries[index + 1]) == 0)
                 {
-                    result = StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(text, " colspan=2 bgColor=#"), headerBkgColor), ">&nbsp;</"), entryType), ">");
+                    result = StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(openTag, " colspan=2 bgColor=#"), headerBkgColor), ">&nbsp;</"), entryType), ">");
                 }
                 else
                 {
-                    result = StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(text, " colspan=2 align=middle>"), entries[index + 1]), "</"), entryType), ">");
+                    result = StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(openTag, " colspan=2 align=middle>"), entries[index + 1]), "</"), entryType), ">");
                 }
             }
             else if (StringImpl.length(entries[index + 1]) == 0)
             {
-                result = StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(text, " colspan=2 align=middle>"), entries[index]), "</"), entryType), ">");
+                result = StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(openTag, " colspan=2 align=middle>"), entries[index]), "</"), entryType), ">");
             }
             else
             {
-                result = StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(text, " align=left>"), entries[index]), "</"), entryType), "><"), entryType), ">"), entries[index + 1]), "</"), entryType), ">");
+                result = StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(StringImpl.concat(openTag, " align=left>"), entries[index]), "</"), entryType), "><"), entryType), ">"), entries[index + 1]), "</"), entryType), ">");
             }
             return result;
         }
@@ -197,52 +197,52 @@ namespace WB8ELKDPRSInterface
         public static void makeHTMLTable(SpclPrintStream os, string tableTitle, string tableEntries)
         {
             StringTokenizer stringTokenizer = new StringTokenizer(tableEntries, ";");
-            int num = stringTokenizer.countTokens();
-            string[] array;
+            int tokenCount = stringTokenizer.countTokens();
+            string[] cells;
             // Slots 0 and 1 hold the title row. An odd token count gets one extra empty slot so
             // every row has a pair. Example: 3 tokens give an array of 6.
-            if (num % 2 == 1)
+            if (tokenCount % 2 == 1)
             {
-                if ((num + 3) < 0)
+                if ((tokenCount + 3) < 0)
                 {
                     throw new NegativeArraySizeException();
                 }
-                array = new string[num + 3];
-                array[num + 2] = "";
+                cells = new string[tokenCount + 3];
+                cells[tokenCount + 2] = "";
             }
             else
             {
-                if ((num + 2) < 0)
+                if ((tokenCount + 2) < 0)
                 {
                     throw new NegativeArraySizeException();
                 }
-                array = new string[num + 2];
+                cells = new string[tokenCount + 2];
             }
-            array[0] = tableTitle;
-            array[1] = "";
-            int num2 = 2;
+            cells[0] = tableTitle;
+            cells[1] = "";
+            int next = 2;
             while (stringTokenizer.hasMoreTokens())
             {
                 // Only © is escaped here, so other markup in the entries passes through as raw
                 // HTML.
-                array[num2] = toCopyHTML(StringImpl.trim(stringTokenizer.nextToken()));
-                num2++;
+                cells[next] = toCopyHTML(StringImpl.trim(stringTokenizer.nextToken()));
+                next++;
             }
             os.println("<P>");
             os.println(new StringBuffer().append("<TABLE bgColor=#").append(tableBkgColor).append(" border=").append(borderWidth).append(">").ToString());
             os.println("  <TBODY>");
-            os.print(StringImpl.concat(StringImpl.concat(StringImpl.concat("  <TR align=middle bgColor=#", titleBkgColor), ">"), makeHTMLRow(array, "TH", 0)));
+            os.print(StringImpl.concat(StringImpl.concat(StringImpl.concat("  <TR align=middle bgColor=#", titleBkgColor), ">"), makeHTMLRow(cells, "TH", 0)));
             os.println("</TR>");
             // With entries, the first pair is shown as a header row and the rest as data rows.
-            if (array.Length > 2)
+            if (cells.Length > 2)
             {
-                os.print(StringImpl.concat(StringImpl.concat(StringImpl.concat("  <TR align=middle bgColor=#", headerBkgColor), ">"), makeHTMLRow(array, "TH", 2)));
+                os.print(StringImpl.concat(StringImpl.concat(StringImpl.concat("  <TR align=middle bgColor=#", headerBkgColor), ">"), makeHTMLRow(cells, "TH", 2)));
                 os.println("</TR>");
-                int num3;
-                for (num3 = 4; num3 < array.Length; num3 += 2)
+                int row;
+                for (row = 4; row < cells.Length; row += 2)
                 {
                     os.print("<TR align=right>");
-                    os.print(makeHTMLRow(array, "TD", num3));
+                    os.print(makeHTMLRow(cells, "TD", row));
                     os.println("</TR>");
                 }
             }
@@ -253,48 +253,48 @@ namespace WB8ELKDPRSInterface
         public static void makeTextTable(SpclPrintStream os, string tableTitle, string tableEntries)
         {
             StringTokenizer stringTokenizer = new StringTokenizer(tableEntries, ";");
-            int num = stringTokenizer.countTokens();
-            string[] array;
+            int tokenCount = stringTokenizer.countTokens();
+            string[] cells;
             // An odd count is padded with an empty value, so the k+1 lookup below stays in range.
-            if (num % 2 == 1)
+            if (tokenCount % 2 == 1)
             {
-                if ((num + 1) < 0)
+                if ((tokenCount + 1) < 0)
                 {
                     throw new NegativeArraySizeException();
                 }
-                array = new string[num + 1];
-                array[num] = "";
+                cells = new string[tokenCount + 1];
+                cells[tokenCount] = "";
             }
             else
             {
-                if (num < 0)
+                if (tokenCount < 0)
                 {
                     throw new NegativeArraySizeException();
                 }
-                array = new string[num];
+                cells = new string[tokenCount];
             }
-            int num2 = 0;
+            int next = 0;
             while (stringTokenizer.hasMoreTokens())
             {
-                array[num2] = StringImpl.trim(stringTokenizer.nextToken());
-                num2++;
+                cells[next] = StringImpl.trim(stringTokenizer.nextToken());
+                next++;
             }
-            int num3 = 0;
-            int num4 = 0;
+            int keyWidth = 0;
+            int valueWidth = 0;
             // Keys at even indexes and values at odd indexes are sized separately, giving two
             // aligned columns.
-            for (int i = 0; i < array.Length; i += 2)
+            for (int i = 0; i < cells.Length; i += 2)
             {
-                num3 = System.Math.Max(num3, StringImpl.length(array[i]));
+                keyWidth = System.Math.Max(keyWidth, StringImpl.length(cells[i]));
             }
-            for (int j = 1; j < array.Length; j += 2)
+            for (int j = 1; j < cells.Length; j += 2)
             {
-                num4 = System.Math.Max(num4, StringImpl.length(array[j]));
+                valueWidth = System.Math.Max(valueWidth, StringImpl.length(cells[j]));
             }
             os.println(tableTitle);
-            for (int k = 0; k < array.Length; k += 2)
+            for (int k = 0; k < cells.Length; k += 2)
             {
-                os.println(StringImpl.concat(StringImpl.concat(leftJustify(array[k], num3), " "), rightJustify(array[k + 1], num4)));
+                os.println(StringImpl.concat(StringImpl.concat(leftJustify(cells[k], keyWidth), " "), rightJustify(cells[k + 1], valueWidth)));
             }
         }
 
@@ -315,13 +315,12 @@ namespace WB8ELKDPRSInterface
                 {
                     throw new NegativeArraySizeException();
                 }
-                char[] array = new char[length - StringImpl.length(text)];
-                for (int i = 0; i < array.Length; i++)
+                char[] spaces = new char[length - StringImpl.length(text)];
+                for (int i = 0; i < spaces.Length; i++)
                 {
-                    array[i] = ' ';
+                    spaces[i] = ' ';
                 }
-                string text2 = StringImpl.createString(array);
-                result = StringImpl.concat(text2, text);
+                result = StringImpl.concat(StringImpl.createString(spaces), text);
             }
             return result;
         }
@@ -340,13 +339,12 @@ namespace WB8ELKDPRSInterface
                 {
                     throw new NegativeArraySizeException();
                 }
-                char[] array = new char[length - StringImpl.length(text)];
-                for (int i = 0; i < array.Length; i++)
+                char[] spaces = new char[length - StringImpl.length(text)];
+                for (int i = 0; i < spaces.Length; i++)
                 {
-                    array[i] = ' ';
+                    spaces[i] = ' ';
                 }
-                string text2 = StringImpl.createString(array);
-                result = StringImpl.concat(text, text2);
+                result = StringImpl.concat(text, StringImpl.createString(spaces));
             }
             return result;
         }
@@ -376,19 +374,19 @@ namespace WB8ELKDPRSInterface
                 {
                     throw new NegativeArraySizeException();
                 }
-                char[] array = new char[(length - StringImpl.length(text)) / 2];
-                for (int i = 0; i < array.Length; i++)
+                char[] spaces = new char[(length - StringImpl.length(text)) / 2];
+                for (int i = 0; i < spaces.Length; i++)
                 {
-                    array[i] = ' ';
+                    spaces[i] = ' ';
                 }
-                string text2 = StringImpl.createString(array);
+                string padding = StringImpl.createString(spaces);
                 if ((length - StringImpl.length(text)) % 2 == 0)
                 {
-                    result = StringImpl.concat(StringImpl.concat(text2, text), text2);
+                    result = StringImpl.concat(StringImpl.concat(padding, text), padding);
                 }
                 else
                 {
-                    result = StringImpl.concat(StringImpl.concat(StringImpl.concat(text2, text), text2), StringImpl.createString(new char[]
+                    result = StringImpl.concat(StringImpl.concat(StringImpl.concat(padding, text), padding), StringImpl.createString(new char[]
                     {
                         ' '
                     }));
@@ -400,27 +398,27 @@ namespace WB8ELKDPRSInterface
         [JavaFlags(8)]
         public static string toCopyHTML(string disptext)
         {
-            int num = StringImpl.indexOf(disptext, '©');
+            int firstCopy = StringImpl.indexOf(disptext, '©');
             string result;
-            if (num < 0)
+            if (firstCopy < 0)
             {
                 result = disptext;
             }
             else
             {
-                nsStringBuffer nsStringBuffer = new nsStringBuffer(disptext);
+                nsStringBuffer buffer = new nsStringBuffer(disptext);
                 // Each © becomes "&copy;". The index skips the 5 inserted characters so they are
                 // not rescanned.
-                for (int i = num; i < nsStringBuffer.length(); i++)
+                for (int i = firstCopy; i < buffer.length(); i++)
                 {
-                    if (nsStringBuffer.charAt(i) == '©')
+                    if (buffer.charAt(i) == '©')
                     {
-                        nsStringBuffer.setCharAt(i, '&');
-                        nsStringBuffer.insert(i + 1, "copy;");
+                        buffer.setCharAt(i, '&');
+                        buffer.insert(i + 1, "copy;");
                         i += 5;
                     }
                 }
-                result = nsStringBuffer.ToString();
+                result = buffer.ToString();
             }
             return result;
         }
@@ -439,40 +437,40 @@ namespace WB8ELKDPRSInterface
             }
             else
             {
-                nsStringBuffer nsStringBuffer = new nsStringBuffer(disptext);
-                bool flag = false;
-                for (int i = 0; i < nsStringBuffer.length(); i++)
+                nsStringBuffer buffer = new nsStringBuffer(disptext);
+                bool afterSpace = false;
+                for (int i = 0; i < buffer.length(); i++)
                 {
-                    if (flag && nsStringBuffer.charAt(i) != ' ')
+                    if (afterSpace && buffer.charAt(i) != ' ')
                     {
-                        flag = false;
+                        afterSpace = false;
                     }
-                    switch (nsStringBuffer.charAt(i))
+                    switch (buffer.charAt(i))
                     {
                         case ' ':
                             {
-                                if (flag)
+                                if (afterSpace)
                                 {
                                     // On the second space of a run, both spaces are replaced with
                                     // "&nbsp;&nbsp;". Later spaces in the same run become one
                                     // "&nbsp;" each.
-                                    if (nsStringBuffer.charAt(i - 1) == ' ')
+                                    if (buffer.charAt(i - 1) == ' ')
                                     {
-                                        nsStringBuffer.setCharAt(i - 1, '&');
-                                        nsStringBuffer.setCharAt(i, 'n');
-                                        nsStringBuffer.insert(i + 1, "bsp;&nbsp;");
+                                        buffer.setCharAt(i - 1, '&');
+                                        buffer.setCharAt(i, 'n');
+                                        buffer.insert(i + 1, "bsp;&nbsp;");
                                         i += 10;
                                     }
                                     else
                                     {
-                                        nsStringBuffer.setCharAt(i, '&');
-                                        nsStringBuffer.insert(i + 1, "nbsp;");
+                                        buffer.setCharAt(i, '&');
+                                        buffer.insert(i + 1, "nbsp;");
                                         i += 5;
                                     }
                                 }
                                 else
                                 {
-                                    flag = true;
+                                    afterSpace = true;
                                 }
                                 break;
                             }
@@ -480,53 +478,53 @@ namespace WB8ELKDPRSInterface
                             {
                                 // A hyphen becomes a non-breaking hyphen, so values are not split
                                 // across lines.
-                                nsStringBuffer.setCharAt(i, '&');
-                                nsStringBuffer.insert(i + 1, "#8209;");
+                                buffer.setCharAt(i, '&');
+                                buffer.insert(i + 1, "#8209;");
                                 i += 6;
                                 break;
                             }
                         default:
                             {
-                                switch (nsStringBuffer.charAt(i))
+                                switch (buffer.charAt(i))
                                 {
                                     case '&':
                                         {
-                                            nsStringBuffer.setCharAt(i, '&');
-                                            nsStringBuffer.insert(i + 1, "amp;");
+                                            buffer.setCharAt(i, '&');
+                                            buffer.insert(i + 1, "amp;");
                                             i += 4;
                                             break;
                                         }
                                     case '<':
                                         {
-                                            nsStringBuffer.setCharAt(i, '&');
-                                            nsStringBuffer.insert(i + 1, "lt;");
+                                            buffer.setCharAt(i, '&');
+                                            buffer.insert(i + 1, "lt;");
                                             i += 3;
                                             break;
                                         }
                                     default:
                                         {
-                                            switch (nsStringBuffer.charAt(i))
+                                            switch (buffer.charAt(i))
                                             {
                                                 case '>':
                                                     {
-                                                        nsStringBuffer.setCharAt(i, '&');
-                                                        nsStringBuffer.insert(i + 1, "gt;");
+                                                        buffer.setCharAt(i, '&');
+                                                        buffer.insert(i + 1, "gt;");
                                                         i += 3;
                                                         break;
                                                     }
                                                 case '"':
                                                     {
-                                                        nsStringBuffer.setCharAt(i, '&');
-                                                        nsStringBuffer.insert(i + 1, "quot;");
+                                                        buffer.setCharAt(i, '&');
+                                                        buffer.insert(i + 1, "quot;");
                                                         i += 5;
                                                         break;
                                                     }
                                                 default:
                                                     {
-                                                        if (nsStringBuffer.charAt(i) == '©')
+                                                        if (buffer.charAt(i) == '©')
                                                         {
-                                                            nsStringBuffer.setCharAt(i, '&');
-                                                            nsStringBuffer.insert(i + 1, "copy;");
+                                                            buffer.setCharAt(i, '&');
+                                                            buffer.insert(i + 1, "copy;");
                                                             i += 5;
                                                         }
                                                         break;
@@ -541,12 +539,12 @@ namespace WB8ELKDPRSInterface
                 }
                 // A trailing single space is still a plain space here, so it is turned into
                 // "&nbsp;" to keep it from being collapsed.
-                if (nsStringBuffer.charAt(nsStringBuffer.length() - 1) == ' ')
+                if (buffer.charAt(buffer.length() - 1) == ' ')
                 {
-                    nsStringBuffer.setCharAt(nsStringBuffer.length() - 1, '&');
-                    nsStringBuffer.append("nbsp;");
+                    buffer.setCharAt(buffer.length() - 1, '&');
+                    buffer.append("nbsp;");
                 }
-                result = nsStringBuffer.ToString();
+                result = buffer.ToString();
             }
             return result;
         }
@@ -558,14 +556,14 @@ namespace WB8ELKDPRSInterface
         [JavaFlags(8)]
         public static string GetDHMS(long mstime)
         {
-            DecimalFormat decimalFormat = new DecimalFormat("00");
-            DecimalFormat decimalFormat2 = new DecimalFormat("000");
-            long num = mstime % 1000L;
+            DecimalFormat twoDigits = new DecimalFormat("00");
+            DecimalFormat threeDigits = new DecimalFormat("000");
+            long part = mstime % 1000L;
             mstime /= 1000L;
-            string text = StringImpl.concat(StringImpl.concat(".", decimalFormat2.format(num)), "s");
-            num = mstime % 60L;
+            string text = StringImpl.concat(StringImpl.concat(".", threeDigits.format(part)), "s");
+            part = mstime % 60L;
             mstime /= 60L;
-            text = StringImpl.concat(decimalFormat.format(num), text);
+            text = StringImpl.concat(twoDigits.format(part), text);
             string result;
             if (mstime == 0L)
             {
@@ -573,18 +571,18 @@ namespace WB8ELKDPRSInterface
             }
             else
             {
-                num = mstime % 60L;
+                part = mstime % 60L;
                 mstime /= 60L;
-                text = StringImpl.concat(StringImpl.concat(decimalFormat.format(num), "m"), text);
+                text = StringImpl.concat(StringImpl.concat(twoDigits.format(part), "m"), text);
                 if (mstime == 0L)
                 {
                     result = text;
                 }
                 else
                 {
-                    num = mstime % 24L;
+                    part = mstime % 24L;
                     mstime /= 24L;
-                    text = StringImpl.concat(StringImpl.concat(decimalFormat.format(num), "h"), text);
+                    text = StringImpl.concat(StringImpl.concat(twoDigits.format(part), "h"), text);
                     if (mstime == 0L)
                     {
                         result = text;
@@ -641,8 +639,7 @@ namespace WB8ELKDPRSInterface
 		public override object MemberwiseClone()
 		{
 			ObjectImpl.clone(this);
-			object result = base.MemberwiseClone();
-			return result;
+			return base.MemberwiseClone();
 		}
 
         [JavaFlags(34), InnerAttribute]
@@ -677,10 +674,10 @@ namespace WB8ELKDPRSInterface
 				{
 					addField("Content-Language", StringImpl.concat(StringImpl.concat(locale.getLanguage(), "-"), locale.getCountry()));
 				}
-				string f = httpDate(hdrDate);
+				string dateText = httpDate(hdrDate);
 				// Expires equals the Date value, so clients treat the page as stale at once.
-				addField("Expires", f);
-				addField("Last-Modified", f);
+				addField("Expires", dateText);
+				addField("Last-Modified", dateText);
 				addField("Cache-Control", "no-cache");
 				if (refreshTime > 0)
 				{
@@ -734,14 +731,12 @@ namespace WB8ELKDPRSInterface
 
 			public override string ToString()
 			{
-				string result = header.ToString();
-				return result;
+				return header.ToString();
 			}
 
 			private string httpDate()
 			{
-                string result = httpDate(new Date());
-				return result;
+                return httpDate(new Date());
 			}
 
             [JavaFlags(0)]
@@ -752,8 +747,7 @@ namespace WB8ELKDPRSInterface
                 lock (datef)
                 {
                     datef.setTimeZone(gmtTZ);
-                    string result = datef.format(indate);
-                    return result;
+                    return datef.format(indate);
                 }
             }
 
@@ -761,8 +755,7 @@ namespace WB8ELKDPRSInterface
             public virtual object MemberwiseClone()
             {
                 ObjectImpl.clone(this);
-                object result = base.MemberwiseClone();
-                return result;
+                return base.MemberwiseClone();
             }
         }
 	}

@@ -33,8 +33,7 @@ namespace WB8ELKDPRSInterface
             // Copies into a fresh array, so callers can walk the snapshot after the lock is
             // released.
             orderedPackets.copyInto(p);
-            packet[] result = p;
-            return result;
+            return p;
         }
 
         [JavaFlags(48)]
@@ -88,8 +87,7 @@ namespace WB8ELKDPRSInterface
             purgeQueue();
             // Stores the new report under its source call and returns whatever putDupe gives back
             // for that call.
-            packet packet = putDupe(newPacket.fromCall, newPacket);
-            return packet;
+            return putDupe(newPacket.fromCall, newPacket);
         }
 	}
 }

@@ -24,8 +24,7 @@ namespace WB8ELKDPRSInterface
 		public override sbyte[] SendPacket(packet outPacket)
 		{
 			// Every report is sent as-is, whatever connection it came in on.
-			sbyte[] array = outPacket.cleanedPacket;
-			return array;
+			return outPacket.cleanedPacket;
 		}
 	}
 }
