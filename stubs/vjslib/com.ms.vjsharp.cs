@@ -82,21 +82,21 @@ namespace com.ms.vjsharp.lang
 
 namespace com.ms.vjsharp.cor
 {
-    /// <summary>The Java access flags of a converted member.</summary>
+    /// <summary>The Java access flags of a J# member.</summary>
     [AttributeUsage(AttributeTargets.All)]
     public sealed class JavaFlagsAttribute : Attribute
     {
         public JavaFlagsAttribute(int flags) { }
     }
 
-    /// <summary>The Java throws clause of a converted member.</summary>
+    /// <summary>The Java throws clause of a J# member.</summary>
     [AttributeUsage(AttributeTargets.All)]
     public sealed class JavaThrownExceptionsAttribute : Attribute
     {
         public JavaThrownExceptionsAttribute(string exceptions) { }
     }
 
-    /// <summary>Marks a converted inner (non-static nested) class.</summary>
+    /// <summary>Marks a J# inner (non-static nested) class.</summary>
     [AttributeUsage(AttributeTargets.All)]
     public sealed class InnerAttribute : Attribute { }
 }
